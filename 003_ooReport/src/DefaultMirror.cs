@@ -1,0 +1,9 @@
+/// <summary>
+/// Adds no members beyond ProxyRoot, only a public parameterless constructor.
+/// </summary>
+public sealed class DefaultMirror : ProxyRoot
+{
+    public DefaultMirror()
+    {
+    }
+}
