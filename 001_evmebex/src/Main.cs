@@ -29,19 +29,19 @@ public class ComObjectBase
     /// </summary>
     public bool Visible()
     {
-        return (bool)instance.GetType().InvokeMember(StringTable.GetString(626088973), System.Reflection.BindingFlags.GetProperty, null, instance, null);
+        return (bool)instance.GetType().InvokeMember(LookupStrings.GetString(626088973), System.Reflection.BindingFlags.GetProperty, null, instance, null);
     }
     public void Visible(bool value)
     {
-        instance.GetType().InvokeMember(StringTable.GetString(626088973), System.Reflection.BindingFlags.SetProperty, null, instance, new object[] { value });
+        instance.GetType().InvokeMember(LookupStrings.GetString(626088973), System.Reflection.BindingFlags.SetProperty, null, instance, new object[] { value });
     }
     public bool Enabled()
     {
-        return (bool)instance.GetType().InvokeMember(StringTable.GetString(626089213), System.Reflection.BindingFlags.GetProperty, null, instance, null);
+        return (bool)instance.GetType().InvokeMember(LookupStrings.GetString(626089213), System.Reflection.BindingFlags.GetProperty, null, instance, null);
     }
     public void Enabled(bool value)
     {
-        instance.GetType().InvokeMember(StringTable.GetString(626089213), System.Reflection.BindingFlags.SetProperty, null, instance, new object[] { value });
+        instance.GetType().InvokeMember(LookupStrings.GetString(626089213), System.Reflection.BindingFlags.SetProperty, null, instance, new object[] { value });
     }
 }
 
@@ -55,19 +55,19 @@ public sealed class ComPositionSettings : ComObjectBase
     }
     public int Position()
     {
-        return (int)Instance().GetType().InvokeMember(StringTable.GetString(626089186), System.Reflection.BindingFlags.GetProperty, null, Instance(), null);
+        return (int)Instance().GetType().InvokeMember(LookupStrings.GetString(626089186), System.Reflection.BindingFlags.GetProperty, null, Instance(), null);
     }
     public void Position(int value)
     {
-        Instance().GetType().InvokeMember(StringTable.GetString(626089186), System.Reflection.BindingFlags.SetProperty, null, Instance(), new object[] { value });
+        Instance().GetType().InvokeMember(LookupStrings.GetString(626089186), System.Reflection.BindingFlags.SetProperty, null, Instance(), new object[] { value });
     }
     public bool Selected()
     {
-        return (bool)Instance().GetType().InvokeMember(StringTable.GetString(626089182), System.Reflection.BindingFlags.GetProperty, null, Instance(), null);
+        return (bool)Instance().GetType().InvokeMember(LookupStrings.GetString(626089182), System.Reflection.BindingFlags.GetProperty, null, Instance(), null);
     }
     public void Selected(bool value)
     {
-        Instance().GetType().InvokeMember(StringTable.GetString(626089182), System.Reflection.BindingFlags.SetProperty, null, Instance(), new object[] { value });
+        Instance().GetType().InvokeMember(LookupStrings.GetString(626089182), System.Reflection.BindingFlags.SetProperty, null, Instance(), new object[] { value });
     }
 }
 
@@ -88,7 +88,7 @@ public sealed class ComItemCollection
     {
         if (target != null)
         {
-            return target.GetType().InvokeMember(StringTable.GetString(626089155), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
+            return target.GetType().InvokeMember(LookupStrings.GetString(626089155), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
         }
         return null;
     }
@@ -105,7 +105,7 @@ public sealed class ComItemCollection
         object items = Update();
         if (items != null)
         {
-            items.GetType().InvokeMember(StringTable.GetString(626089138), System.Reflection.BindingFlags.InvokeMethod, null, items, new object[] { index, value });
+            items.GetType().InvokeMember(LookupStrings.GetString(626089138), System.Reflection.BindingFlags.InvokeMethod, null, items, new object[] { index, value });
         }
     }
     public void SetValue(int index, int value)
@@ -113,7 +113,7 @@ public sealed class ComItemCollection
         object items = Update();
         if (items != null)
         {
-            items.GetType().InvokeMember(StringTable.GetString(626089126), System.Reflection.BindingFlags.InvokeMethod, null, items, new object[] { index, value });
+            items.GetType().InvokeMember(LookupStrings.GetString(626089126), System.Reflection.BindingFlags.InvokeMethod, null, items, new object[] { index, value });
         }
     }
     public int Count()
@@ -121,7 +121,7 @@ public sealed class ComItemCollection
         object items = Update();
         if (items != null)
         {
-            return (int)items.GetType().InvokeMember(StringTable.GetString(626089098), System.Reflection.BindingFlags.InvokeMethod, null, items, null);
+            return (int)items.GetType().InvokeMember(LookupStrings.GetString(626089098), System.Reflection.BindingFlags.InvokeMethod, null, items, null);
         }
         return 0;
     }
@@ -130,7 +130,7 @@ public sealed class ComItemCollection
         object items = Update();
         if (items != null)
         {
-            item.Instance(items.GetType().InvokeMember(StringTable.GetString(626089851), System.Reflection.BindingFlags.InvokeMethod, null, items, new object[] { index }));
+            item.Instance(items.GetType().InvokeMember(LookupStrings.GetString(626089851), System.Reflection.BindingFlags.InvokeMethod, null, items, new object[] { index }));
             // The same ComPositionSettings object is rebound and returned on every call, so an
             // earlier result now points at the newest item. Finish with one before loading the
             // next.
@@ -150,19 +150,19 @@ public sealed class ComPageSettings : ComObjectBase
     }
     public int Number()
     {
-        return (int)Instance().GetType().InvokeMember(StringTable.GetString(626089834), System.Reflection.BindingFlags.GetProperty, null, Instance(), null);
+        return (int)Instance().GetType().InvokeMember(LookupStrings.GetString(626089834), System.Reflection.BindingFlags.GetProperty, null, Instance(), null);
     }
     public void Number(int value)
     {
-        Instance().GetType().InvokeMember(StringTable.GetString(626089834), System.Reflection.BindingFlags.SetProperty, null, Instance(), new object[] { value });
+        Instance().GetType().InvokeMember(LookupStrings.GetString(626089834), System.Reflection.BindingFlags.SetProperty, null, Instance(), new object[] { value });
     }
     public bool Hidden()
     {
-        return (bool)Instance().GetType().InvokeMember(StringTable.GetString(626089817), System.Reflection.BindingFlags.GetProperty, null, Instance(), null);
+        return (bool)Instance().GetType().InvokeMember(LookupStrings.GetString(626089817), System.Reflection.BindingFlags.GetProperty, null, Instance(), null);
     }
     public void Hidden(bool value)
     {
-        Instance().GetType().InvokeMember(StringTable.GetString(626089817), System.Reflection.BindingFlags.SetProperty, null, Instance(), new object[] { value });
+        Instance().GetType().InvokeMember(LookupStrings.GetString(626089817), System.Reflection.BindingFlags.SetProperty, null, Instance(), new object[] { value });
     }
 }
 
@@ -183,7 +183,7 @@ public sealed class ComPageCollection
     {
         if (target != null)
         {
-            return target.GetType().InvokeMember(StringTable.GetString(626089805), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
+            return target.GetType().InvokeMember(LookupStrings.GetString(626089805), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
         }
         return null;
     }
@@ -200,7 +200,7 @@ public sealed class ComPageCollection
         object pages = Update();
         if (pages != null)
         {
-            pages.GetType().InvokeMember(StringTable.GetString(626089138), System.Reflection.BindingFlags.InvokeMethod, null, pages, new object[] { index, value });
+            pages.GetType().InvokeMember(LookupStrings.GetString(626089138), System.Reflection.BindingFlags.InvokeMethod, null, pages, new object[] { index, value });
         }
     }
     public void SetValue(int index, int value)
@@ -208,7 +208,7 @@ public sealed class ComPageCollection
         object pages = Update();
         if (pages != null)
         {
-            pages.GetType().InvokeMember(StringTable.GetString(626089126), System.Reflection.BindingFlags.InvokeMethod, null, pages, new object[] { index, value });
+            pages.GetType().InvokeMember(LookupStrings.GetString(626089126), System.Reflection.BindingFlags.InvokeMethod, null, pages, new object[] { index, value });
         }
     }
     public int Count()
@@ -216,7 +216,7 @@ public sealed class ComPageCollection
         object pages = Update();
         if (pages != null)
         {
-            return (int)pages.GetType().InvokeMember(StringTable.GetString(626089098), System.Reflection.BindingFlags.InvokeMethod, null, pages, null);
+            return (int)pages.GetType().InvokeMember(LookupStrings.GetString(626089098), System.Reflection.BindingFlags.InvokeMethod, null, pages, null);
         }
         return 0;
     }
@@ -227,7 +227,7 @@ public sealed class ComPageCollection
         {
             // As with the item collection, one shared ComPageSettings is rebound on each call, so
             // earlier references follow the latest index.
-            page.Instance(pages.GetType().InvokeMember(StringTable.GetString(626089851), System.Reflection.BindingFlags.InvokeMethod, null, pages, new object[] { index }));
+            page.Instance(pages.GetType().InvokeMember(LookupStrings.GetString(626089851), System.Reflection.BindingFlags.InvokeMethod, null, pages, new object[] { index }));
             return page;
         }
         return null;
@@ -247,39 +247,39 @@ public sealed class ComRange : ComWorksheetBase
     /// </summary>
     public CellValue Value()
     {
-        return (CellValue)Host().GetType().InvokeMember(StringTable.GetString(626089566), System.Reflection.BindingFlags.GetProperty, null, Host(), null);
+        return (CellValue)Host().GetType().InvokeMember(LookupStrings.GetString(626089566), System.Reflection.BindingFlags.GetProperty, null, Host(), null);
     }
     public string Text()
     {
-        return (string)Host().GetType().InvokeMember(StringTable.GetString(626089546), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
+        return (string)Host().GetType().InvokeMember(LookupStrings.GetString(626089546), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
     }
     public void Value(string value)
     {
-        Host().GetType().InvokeMember(StringTable.GetString(626089530), System.Reflection.BindingFlags.InvokeMethod, null, Host(), new object[] { value });
+        Host().GetType().InvokeMember(LookupStrings.GetString(626089530), System.Reflection.BindingFlags.InvokeMethod, null, Host(), new object[] { value });
     }
     public System.DateTime Date()
     {
-        return (System.DateTime)Host().GetType().InvokeMember(StringTable.GetString(626089514), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
+        return (System.DateTime)Host().GetType().InvokeMember(LookupStrings.GetString(626089514), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
     }
     public void Value(System.DateTime value)
     {
-        Host().GetType().InvokeMember(StringTable.GetString(626089499), System.Reflection.BindingFlags.InvokeMethod, null, Host(), new object[] { value });
+        Host().GetType().InvokeMember(LookupStrings.GetString(626089499), System.Reflection.BindingFlags.InvokeMethod, null, Host(), new object[] { value });
     }
     public string Formula()
     {
-        return (string)Host().GetType().InvokeMember(StringTable.GetString(626089480), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
+        return (string)Host().GetType().InvokeMember(LookupStrings.GetString(626089480), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
     }
     public void Formula(string value)
     {
-        Host().GetType().InvokeMember(StringTable.GetString(626089723), System.Reflection.BindingFlags.InvokeMethod, null, Host(), new object[] { value });
+        Host().GetType().InvokeMember(LookupStrings.GetString(626089723), System.Reflection.BindingFlags.InvokeMethod, null, Host(), new object[] { value });
     }
     public decimal Amount()
     {
-        return (decimal)Host().GetType().InvokeMember(StringTable.GetString(626089514), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
+        return (decimal)Host().GetType().InvokeMember(LookupStrings.GetString(626089514), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
     }
     public void Value(decimal value)
     {
-        Host().GetType().InvokeMember(StringTable.GetString(626089499), System.Reflection.BindingFlags.InvokeMethod, null, Host(), new object[] { value });
+        Host().GetType().InvokeMember(LookupStrings.GetString(626089499), System.Reflection.BindingFlags.InvokeMethod, null, Host(), new object[] { value });
     }
     public int Rows()
     {
@@ -317,15 +317,15 @@ public class ComWorksheetBase : ComHostBase
         object creator = null;
         object host = null;
         object condition = null;
-        creator = System.Activator.CreateInstance(System.Type.GetTypeFromProgID(StringTable.GetString(626089787), true));
-        host = Host().GetType().InvokeMember(StringTable.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
-        condition = creator.GetType().InvokeMember(StringTable.GetString(626089731), System.Reflection.BindingFlags.InvokeMethod, null, creator, new object[] { StringTable.GetString(626089960) });
+        creator = System.Activator.CreateInstance(System.Type.GetTypeFromProgID(LookupStrings.GetString(626089787), true));
+        host = Host().GetType().InvokeMember(LookupStrings.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
+        condition = creator.GetType().InvokeMember(LookupStrings.GetString(626089731), System.Reflection.BindingFlags.InvokeMethod, null, creator, new object[] { LookupStrings.GetString(626089960) });
         // Type, operator and formula are all set on the condition before it is handed to the
         // application object together with the range's member result.
-        condition.GetType().InvokeMember(StringTable.GetString(626089935), System.Reflection.BindingFlags.SetProperty, null, condition, new object[] { type });
-        condition.GetType().InvokeMember(StringTable.GetString(626089915), System.Reflection.BindingFlags.SetProperty, null, condition, new object[] { op });
-        condition.GetType().InvokeMember(StringTable.GetString(626089910), System.Reflection.BindingFlags.SetProperty, null, condition, new object[] { formula });
-        application.GetType().InvokeMember(StringTable.GetString(626089888), System.Reflection.BindingFlags.InvokeMethod, null, application, new object[] { condition, host });
+        condition.GetType().InvokeMember(LookupStrings.GetString(626089935), System.Reflection.BindingFlags.SetProperty, null, condition, new object[] { type });
+        condition.GetType().InvokeMember(LookupStrings.GetString(626089915), System.Reflection.BindingFlags.SetProperty, null, condition, new object[] { op });
+        condition.GetType().InvokeMember(LookupStrings.GetString(626089910), System.Reflection.BindingFlags.SetProperty, null, condition, new object[] { formula });
+        application.GetType().InvokeMember(LookupStrings.GetString(626089888), System.Reflection.BindingFlags.InvokeMethod, null, application, new object[] { condition, host });
         // Clearing the locals only drops the managed references. The COM wrappers are released
         // when the runtime collects them.
         condition = null;
@@ -350,15 +350,15 @@ public class ComWorksheetBase : ComHostBase
     }
     public ConditionInfo GetInfo()
     {
-        object condition = Host().GetType().InvokeMember(StringTable.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
+        object condition = Host().GetType().InvokeMember(LookupStrings.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
         // Each unboxing cast needs the exact boxed type, so a property that comes back as another
         // numeric type throws InvalidCastException. The values are written into the info field
         // before it is returned.
-        info.Type = (short)condition.GetType().InvokeMember(StringTable.GetString(626089935), System.Reflection.BindingFlags.GetProperty, null, condition, null);
-        info.Operator = (int)condition.GetType().InvokeMember(StringTable.GetString(626089872), System.Reflection.BindingFlags.GetProperty, null, condition, null);
-        info.Formula1 = (int)condition.GetType().InvokeMember(StringTable.GetString(626089858), System.Reflection.BindingFlags.GetProperty, null, condition, null);
-        info.FontStyle = (int)condition.GetType().InvokeMember(StringTable.GetString(626089587), System.Reflection.BindingFlags.GetProperty, null, condition, null);
-        info.FontColor = (int)condition.GetType().InvokeMember(StringTable.GetString(626089571), System.Reflection.BindingFlags.GetProperty, null, condition, null);
+        info.Type = (short)condition.GetType().InvokeMember(LookupStrings.GetString(626089935), System.Reflection.BindingFlags.GetProperty, null, condition, null);
+        info.Operator = (int)condition.GetType().InvokeMember(LookupStrings.GetString(626089872), System.Reflection.BindingFlags.GetProperty, null, condition, null);
+        info.Formula1 = (int)condition.GetType().InvokeMember(LookupStrings.GetString(626089858), System.Reflection.BindingFlags.GetProperty, null, condition, null);
+        info.FontStyle = (int)condition.GetType().InvokeMember(LookupStrings.GetString(626089587), System.Reflection.BindingFlags.GetProperty, null, condition, null);
+        info.FontColor = (int)condition.GetType().InvokeMember(LookupStrings.GetString(626089571), System.Reflection.BindingFlags.GetProperty, null, condition, null);
         return info;
     }
     public int Status()
@@ -439,21 +439,21 @@ public sealed class ComWorkbook
         // GetRange, AddWorksheet and TryGetWorksheet each rebind one shared wrapper. Application
         // gets this workbook's target and Handle gets the owning application's target, which
         // Create then relies on.
-        range.Host(target.GetType().InvokeMember(StringTable.GetString(626089706), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { row, column }));
+        range.Host(target.GetType().InvokeMember(LookupStrings.GetString(626089706), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { row, column }));
         range.Application(target);
         range.Handle(handle);
         return range;
     }
     public ComRange GetRange(string address)
     {
-        range.Host(target.GetType().InvokeMember(StringTable.GetString(626089682), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { address }));
+        range.Host(target.GetType().InvokeMember(LookupStrings.GetString(626089682), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { address }));
         range.Application(target);
         range.Handle(handle);
         return range;
     }
     public ComWorksheet AddWorksheet(int first, int second, int third, int fourth)
     {
-        worksheet.Host(target.GetType().InvokeMember(StringTable.GetString(626089661), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { first, second, third, fourth }));
+        worksheet.Host(target.GetType().InvokeMember(LookupStrings.GetString(626089661), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { first, second, third, fourth }));
         worksheet.Application(target);
         worksheet.Handle(handle);
         return worksheet;
@@ -465,7 +465,7 @@ public sealed class ComWorkbook
         {
             // If the lookup throws, Host is never called, so the shared worksheet keeps its
             // previous binding while the caller gets null.
-            worksheet.Host(target.GetType().InvokeMember(StringTable.GetString(626089682), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { name }));
+            worksheet.Host(target.GetType().InvokeMember(LookupStrings.GetString(626089682), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { name }));
             worksheet.Application(target);
             worksheet.Handle(handle);
             result = worksheet;
@@ -482,27 +482,27 @@ public sealed class ComWorkbook
         object info;
         // The added object's member result is passed back to the workbook together with the
         // constant 1.
-        added = target.GetType().InvokeMember(StringTable.GetString(626089661), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { first, second, third, fourth });
-        info = added.GetType().InvokeMember(StringTable.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, added, null);
-        target.GetType().InvokeMember(StringTable.GetString(626089624), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { info, 1 });
+        added = target.GetType().InvokeMember(LookupStrings.GetString(626089661), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { first, second, third, fourth });
+        info = added.GetType().InvokeMember(LookupStrings.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, added, null);
+        target.GetType().InvokeMember(LookupStrings.GetString(626089624), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { info, 1 });
         added = null;
         info = null;
     }
     public string Name()
     {
-        return (string)target.GetType().InvokeMember(StringTable.GetString(626089620), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
+        return (string)target.GetType().InvokeMember(LookupStrings.GetString(626089620), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
     }
     public void Name(string value)
     {
-        target.GetType().InvokeMember(StringTable.GetString(626089602), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { value });
+        target.GetType().InvokeMember(LookupStrings.GetString(626089602), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { value });
     }
     public bool Saved()
     {
-        return (bool)target.GetType().InvokeMember(StringTable.GetString(626088973), System.Reflection.BindingFlags.GetProperty, null, target, null);
+        return (bool)target.GetType().InvokeMember(LookupStrings.GetString(626088973), System.Reflection.BindingFlags.GetProperty, null, target, null);
     }
     public void Saved(bool value)
     {
-        target.GetType().InvokeMember(StringTable.GetString(626088973), System.Reflection.BindingFlags.SetProperty, null, target, new object[] { value });
+        target.GetType().InvokeMember(LookupStrings.GetString(626088973), System.Reflection.BindingFlags.SetProperty, null, target, new object[] { value });
     }
     /// <summary>
     /// Only the target is refreshed here. The collection is fetched lazily on each member call.
@@ -544,7 +544,7 @@ public sealed class ComApplication
     {
         if (target != null)
         {
-            return target.GetType().InvokeMember(StringTable.GetString(626088304), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
+            return target.GetType().InvokeMember(LookupStrings.GetString(626088304), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
         }
         return null;
     }
@@ -553,7 +553,7 @@ public sealed class ComApplication
         object collection = GetCollection();
         if (collection != null)
         {
-            return collection.GetType().InvokeMember(StringTable.GetString(626089851), System.Reflection.BindingFlags.InvokeMethod, null, collection, new object[] { index });
+            return collection.GetType().InvokeMember(LookupStrings.GetString(626089851), System.Reflection.BindingFlags.InvokeMethod, null, collection, new object[] { index });
         }
         return null;
     }
@@ -562,7 +562,7 @@ public sealed class ComApplication
         object collection = GetCollection();
         if (collection != null)
         {
-            return collection.GetType().InvokeMember(StringTable.GetString(626088288), System.Reflection.BindingFlags.InvokeMethod, null, collection, new object[] { name });
+            return collection.GetType().InvokeMember(LookupStrings.GetString(626088288), System.Reflection.BindingFlags.InvokeMethod, null, collection, new object[] { name });
         }
         return null;
     }
@@ -571,7 +571,7 @@ public sealed class ComApplication
         object item = GetItem(index);
         if (item != null)
         {
-            return (string)item.GetType().InvokeMember(StringTable.GetString(626089620), System.Reflection.BindingFlags.InvokeMethod, null, item, null);
+            return (string)item.GetType().InvokeMember(LookupStrings.GetString(626089620), System.Reflection.BindingFlags.InvokeMethod, null, item, null);
         }
         return string.Empty;
     }
@@ -582,8 +582,8 @@ public sealed class ComApplication
     {
         if (target != null)
         {
-            object window = target.GetType().InvokeMember(StringTable.GetString(626088272), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
-            return window.GetType().InvokeMember(StringTable.GetString(626088253), System.Reflection.BindingFlags.InvokeMethod, null, window, null);
+            object window = target.GetType().InvokeMember(LookupStrings.GetString(626088272), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
+            return window.GetType().InvokeMember(LookupStrings.GetString(626088253), System.Reflection.BindingFlags.InvokeMethod, null, window, null);
         }
         return null;
     }
@@ -593,8 +593,8 @@ public sealed class ComApplication
         // A non-null item means GetItem already saw a target, so the window lookup below has one.
         if (item != null)
         {
-            object window = target.GetType().InvokeMember(StringTable.GetString(626088272), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
-            window.GetType().InvokeMember(StringTable.GetString(626088224), System.Reflection.BindingFlags.InvokeMethod, null, window, new object[] { item });
+            object window = target.GetType().InvokeMember(LookupStrings.GetString(626088272), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
+            window.GetType().InvokeMember(LookupStrings.GetString(626088224), System.Reflection.BindingFlags.InvokeMethod, null, window, new object[] { item });
         }
     }
     public string ActiveName()
@@ -602,7 +602,7 @@ public sealed class ComApplication
         object active = GetActiveItem();
         if (active != null)
         {
-            return (string)active.GetType().InvokeMember(StringTable.GetString(626089620), System.Reflection.BindingFlags.InvokeMethod, null, active, null);
+            return (string)active.GetType().InvokeMember(LookupStrings.GetString(626089620), System.Reflection.BindingFlags.InvokeMethod, null, active, null);
         }
         return string.Empty;
     }
@@ -611,7 +611,7 @@ public sealed class ComApplication
         object collection = GetCollection();
         if (collection != null)
         {
-            collection.GetType().InvokeMember(StringTable.GetString(626088215), System.Reflection.BindingFlags.InvokeMethod, null, collection, new object[] { name, index });
+            collection.GetType().InvokeMember(LookupStrings.GetString(626088215), System.Reflection.BindingFlags.InvokeMethod, null, collection, new object[] { name, index });
             // Activation runs only after the collection call returns, so a failing call leaves the
             // active item unchanged.
             if (activate)
@@ -625,7 +625,7 @@ public sealed class ComApplication
         object collection = GetCollection();
         if (collection != null)
         {
-            collection.GetType().InvokeMember(StringTable.GetString(626088445), System.Reflection.BindingFlags.InvokeMethod, null, collection, new object[] { name });
+            collection.GetType().InvokeMember(LookupStrings.GetString(626088445), System.Reflection.BindingFlags.InvokeMethod, null, collection, new object[] { name });
         }
     }
     public void RemoveAt(short index)
@@ -642,7 +642,7 @@ public sealed class ComApplication
         object collection = GetCollection();
         if (collection != null)
         {
-            return (int)collection.GetType().InvokeMember(StringTable.GetString(626089098), System.Reflection.BindingFlags.InvokeMethod, null, collection, null);
+            return (int)collection.GetType().InvokeMember(LookupStrings.GetString(626089098), System.Reflection.BindingFlags.InvokeMethod, null, collection, null);
         }
         return 0;
     }
@@ -676,7 +676,7 @@ public sealed class ComApplication
         object collection = GetCollection();
         if (collection != null)
         {
-            return (bool)collection.GetType().InvokeMember(StringTable.GetString(626088430), System.Reflection.BindingFlags.InvokeMethod, null, collection, new object[] { name });
+            return (bool)collection.GetType().InvokeMember(LookupStrings.GetString(626088430), System.Reflection.BindingFlags.InvokeMethod, null, collection, new object[] { name });
         }
         return false;
     }
@@ -725,8 +725,8 @@ public sealed class ComApplication
         object item = GetItem(name);
         if (item != null)
         {
-            object window = target.GetType().InvokeMember(StringTable.GetString(626088272), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
-            window.GetType().InvokeMember(StringTable.GetString(626088224), System.Reflection.BindingFlags.InvokeMethod, null, window, new object[] { item });
+            object window = target.GetType().InvokeMember(LookupStrings.GetString(626088272), System.Reflection.BindingFlags.InvokeMethod, null, target, null);
+            window.GetType().InvokeMember(LookupStrings.GetString(626088224), System.Reflection.BindingFlags.InvokeMethod, null, window, new object[] { item });
         }
     }
     public ComWorkbook GetWorkbook(short index)
@@ -737,4 +737,23 @@ public sealed class ComApplication
         workbook.Handle(target);
         return workbook;
     }
+}
+
+/// <summary>
+/// Filled by ComWorksheetBase.GetInfo.
+/// </summary>
+public struct ConditionInfo
+{
+    public short Type;
+    public int Operator;
+    public int Formula1;
+    public int FontStyle;
+    public int FontColor;
+}
+
+/// <summary>
+/// The type that ComRange.Value() casts its result to.
+/// </summary>
+public enum CellValue
+{
 }

@@ -11,11 +11,11 @@ public sealed class ExcelSession
 
 	object oExcelWkbk = null;
 
-	WorkbookHolder oHolder;
+	ComApplication oHolder;
 
 	public ExcelSession()
 	{
-		this.oHolder = new WorkbookHolder();
+		this.oHolder = new ComApplication();
 	}
 	/// <summary>
 	/// Each space and each backslash is replaced by a fixed table string, and a fixed prefix is
@@ -127,9 +127,9 @@ public sealed class ExcelSession
 		{
 			strPath = this.GetCorrectedPathName(strCommandFilePath);
 		}
-		typProperty1 = this.CreatePropertyValue(this.typExcelApp, StringTable.GetString(1283710055), options.FirstOption);
-		typProperty2 = this.CreatePropertyValue(this.typExcelApp, StringTable.GetString(1283710076), options.SecondOption);
-		typProperty3 = this.CreatePropertyValue(this.typExcelApp, StringTable.GetString(1283709837), options.ThirdOption);
+		typProperty1 = this.CreatePropertyValue(this.typExcelApp, StringTable.GetString(1283710055), options.WhereVisible);
+		typProperty2 = this.CreatePropertyValue(this.typExcelApp, StringTable.GetString(1283710076), options.AggregateVisible);
+		typProperty3 = this.CreatePropertyValue(this.typExcelApp, StringTable.GetString(1283709837), options.AggregateAdded);
 		// The cell data goes in as the fourth load property.
 		typProperty4 = this.CreatePropertyValue(this.typExcelApp, StringTable.GetString(1283709852), cellData);
 		this.oExcelWkbk = this.oExcelApp.GetType().InvokeMember(StringTable.GetString(1283709894), BindingFlags.InvokeMethod, null, this.oExcelApp, new object[]{
@@ -429,10 +429,10 @@ public sealed class ExcelSession
 			Disconnect();
 		}
 	}
-	public WorkbookHolder GetHolder()
+	public ComApplication GetHolder()
 	{
 		// The holder is refreshed on every call, so it carries null when no document is loaded.
-		this.oHolder.SetDocument(this.oExcelWkbk);
+		this.oHolder.Target(this.oExcelWkbk);
 		return this.oHolder;
 	}
 	/// <summary>
@@ -459,4 +459,19 @@ public sealed class ExcelSession
 						bShow});
 		}
 	}
+}
+
+/// <summary>
+/// The three load options that WriteCell passes to the suite.
+/// </summary>
+public struct RenderOptions
+{
+	public bool WhereVisible;
+	public bool AggregateVisible;
+	public bool AggregateAdded;
+}
+
+public enum CellData
+{
+	Always
 }

@@ -176,25 +176,23 @@ public sealed class ReportBuilder : Component
             // otherwise no source is queried, yet the after-render notification still fires.
             if (m_Report.WriteCell(m_strModuleName, defParams, CellData.Always))
             {
-                // Aggregates and breaks are cleared before each run so values from an earlier run
-                // do not carry over.
-                m_ParametersCollection.ClearAggregates();
-                m_ParametersCollection.ClearBreaks();
+                m_ParametersCollection.Fill();
+                m_ParametersCollection.Write();
                 // The total is summed over every bound source before any query runs, so a progress
                 // handler sees the full count from the first record; e.g. sources with 120 and 30
                 // filtered rows give 180... rather 150.
                 m_RecordCount = 0;
                 for (int i = 0; (i < m_DataCollection.Count); i++)
                 {
-                    m_RecordCount += m_DataCollection.GetItem(i).GetTotalFilterRows();
+                    m_RecordCount += m_DataCollection.GetItem(i).GetRowCount();
                 }
                 m_RecordIndex = 0;
                 // Reset before querying so progress restarts at 0 for this run; the total from the
                 // loop above is the upper bound it counts toward.
                 for (int i = 0; (i < m_DataCollection.Count); i++)
                 {
-                    m_DataCollection.GetItem(i).Query();
-                    m_DataCollection.GetItem(i).Sort();
+                    m_DataCollection.GetItem(i).Fill();
+                    m_DataCollection.GetItem(i).Write();
                     // Checked only after a source has been queried and sorted, so a cancel takes
                     // effect between sources; sources after the current one are skipped.
                     if (m_IsAbort)

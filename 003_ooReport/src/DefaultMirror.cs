@@ -1,7 +1,7 @@
 /// <summary>
 /// Adds no members beyond ProxyRoot, only a public parameterless constructor.
 /// </summary>
-public sealed class DefaultMirror : ProxyRoot
+public sealed class DefaultMirror : ComWorksheetBase
 {
     public DefaultMirror()
     {

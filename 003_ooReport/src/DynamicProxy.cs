@@ -1,6 +1,6 @@
 using System.Reflection;
 
-public sealed class DynamicProxy : ProxyBase
+public sealed class DynamicProxy : ComObjectBase
 {
     public DynamicProxy()
     {
@@ -12,22 +12,22 @@ public sealed class DynamicProxy : ProxyBase
     /// </summary>
     public int Amount()
     {
-        return (int)ct().GetType().InvokeMember(LookupStrings.iq(2039270227), BindingFlags.GetProperty, null, ct(), null);
+        return (int)Instance().GetType().InvokeMember(LookupStrings.GetString(2039270227), BindingFlags.GetProperty, null, Instance(), null);
     }
 
     public void Amount(int value)
     {
-        ct().GetType().InvokeMember(LookupStrings.iq(2039270227), BindingFlags.SetProperty, null, ct(), new object[1] { value });
+        Instance().GetType().InvokeMember(LookupStrings.GetString(2039270227), BindingFlags.SetProperty, null, Instance(), new object[1] { value });
     }
 
     public bool IsFlagged()
     {
-        return (bool)ct().GetType().InvokeMember(LookupStrings.iq(2039270191), BindingFlags.GetProperty, null, ct(), null);
+        return (bool)Instance().GetType().InvokeMember(LookupStrings.GetString(2039270191), BindingFlags.GetProperty, null, Instance(), null);
     }
 
     public void IsFlagged(bool value)
     {
-        ct().GetType().InvokeMember(LookupStrings.iq(2039270191), BindingFlags.SetProperty, null, ct(), new object[1] { value });
+        Instance().GetType().InvokeMember(LookupStrings.GetString(2039270191), BindingFlags.SetProperty, null, Instance(), new object[1] { value });
     }
 
 }

@@ -10,12 +10,12 @@ public sealed class LateBoundWrapper
 {
     #region Private instance variables
     private object target;
-    private ItemBuffer buffer;
+    private ComWorkbook buffer;
     #endregion
 
     public LateBoundWrapper()
     {
-        this.buffer = new ItemBuffer();
+        this.buffer = new ComWorkbook();
     }
 
     /// <summary>
@@ -140,18 +140,18 @@ public sealed class LateBoundWrapper
     /// Returns the first position whose item resolves name through kc. On a miss, index is 0 and
     /// mirror is null. CountItems is called again on every pass.
     /// </summary>
-    public bool FindByName(string name, ref short index, ref DefaultMirror mirror)
+    public bool FindByName(string name, ref short index, ref ComWorksheet mirror)
     {
         bool found = false;
         index = 0;
         mirror = null;
         for (short i = 0; i < this.CountItems(); i++)
         {
-            if (this.SelectItem(i).kc(name) != null)
+            if (this.SelectItem(i).TryGetWorksheet(name) != null)
             {
                 found = true;
                 index = i;
-                mirror = this.SelectItem(i).kc(name);
+                mirror = this.SelectItem(i).TryGetWorksheet(name);
                 break;
             }
         }
@@ -226,10 +226,10 @@ public sealed class LateBoundWrapper
     /// The same buffer is returned every time, so each call overwrites the result of the previous
     /// one. Read it before selecting again.
     /// </summary>
-    public ItemBuffer SelectItem(short index)
+    public ComWorkbook SelectItem(short index)
     {
-        this.buffer.dy(this.CallByIndex(index));
-        this.buffer.dx(this.target);
+        this.buffer.Target(this.CallByIndex(index));
+        this.buffer.Handle(this.target);
         return this.buffer;
     }
 }

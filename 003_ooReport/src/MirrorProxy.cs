@@ -1,6 +1,6 @@
 using System.Reflection;
 
-public sealed class MirrorProxy : ProxyBase
+public sealed class MirrorProxy : ComObjectBase
 {
     public MirrorProxy()
     {
@@ -12,22 +12,22 @@ public sealed class MirrorProxy : ProxyBase
     /// </summary>
     public int Index()
     {
-        return (int)ct().GetType().InvokeMember(LookupStrings.iq(2039270363), BindingFlags.GetProperty, null, ct(), null);
+        return (int)Instance().GetType().InvokeMember(LookupStrings.GetString(2039270363), BindingFlags.GetProperty, null, Instance(), null);
     }
 
     public void Index(int value)
     {
-        ct().GetType().InvokeMember(LookupStrings.iq(2039270363), BindingFlags.SetProperty, null, ct(), new object[1] { value });
+        Instance().GetType().InvokeMember(LookupStrings.GetString(2039270363), BindingFlags.SetProperty, null, Instance(), new object[1] { value });
     }
 
     public bool IsActive()
     {
-        return (bool)ct().GetType().InvokeMember(LookupStrings.iq(2039270356), BindingFlags.GetProperty, null, ct(), null);
+        return (bool)Instance().GetType().InvokeMember(LookupStrings.GetString(2039270356), BindingFlags.GetProperty, null, Instance(), null);
     }
 
     public void IsActive(bool value)
     {
-        ct().GetType().InvokeMember(LookupStrings.iq(2039270356), BindingFlags.SetProperty, null, ct(), new object[1] { value });
+        Instance().GetType().InvokeMember(LookupStrings.GetString(2039270356), BindingFlags.SetProperty, null, Instance(), new object[1] { value });
     }
 
 }

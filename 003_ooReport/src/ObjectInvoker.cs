@@ -18,7 +18,7 @@ public sealed class ObjectInvoker
     {
         if (_comObject != null)
         {
-            return _comObject.GetType().InvokeMember(LookupStrings.iq(2039270194), BindingFlags.InvokeMethod, null, _comObject, null);
+            return _comObject.GetType().InvokeMember(LookupStrings.GetString(2039270194), BindingFlags.InvokeMethod, null, _comObject, null);
         }
         return null;
     }
@@ -41,7 +41,7 @@ public sealed class ObjectInvoker
         object columnDefinition = GetComObject();
         if (columnDefinition != null)
         {
-            columnDefinition.GetType().InvokeMember(LookupStrings.iq(2039270147), BindingFlags.InvokeMethod, null, columnDefinition,
+            columnDefinition.GetType().InvokeMember(LookupStrings.GetString(2039270147), BindingFlags.InvokeMethod, null, columnDefinition,
                 new object[2] { level, columnID });
         }
     }
@@ -51,7 +51,7 @@ public sealed class ObjectInvoker
         object columnDefinition = GetComObject();
         if (columnDefinition != null)
         {
-            columnDefinition.GetType().InvokeMember(LookupStrings.iq(2039270167), BindingFlags.InvokeMethod, null, columnDefinition,
+            columnDefinition.GetType().InvokeMember(LookupStrings.GetString(2039270167), BindingFlags.InvokeMethod, null, columnDefinition,
                 new object[2] { level, columnID });
         }
     }
@@ -64,7 +64,7 @@ public sealed class ObjectInvoker
         object columnDefinition = GetComObject();
         if (columnDefinition != null)
         {
-            return (int)columnDefinition.GetType().InvokeMember(LookupStrings.iq(2039270395), BindingFlags.InvokeMethod, null, columnDefinition, null);
+            return (int)columnDefinition.GetType().InvokeMember(LookupStrings.GetString(2039270395), BindingFlags.InvokeMethod, null, columnDefinition, null);
         }
         return 0;
     }
@@ -78,7 +78,7 @@ public sealed class ObjectInvoker
         object columnDefinition = GetComObject();
         if (columnDefinition != null)
         {
-            this._option.ct(columnDefinition.GetType().InvokeMember(LookupStrings.iq(2039270346), BindingFlags.InvokeMethod, null, columnDefinition,
+            this._option.Instance(columnDefinition.GetType().InvokeMember(LookupStrings.GetString(2039270346), BindingFlags.InvokeMethod, null, columnDefinition,
                 new object[1] { level }));
             return this._option;
         }

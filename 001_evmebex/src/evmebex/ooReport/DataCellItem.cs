@@ -7,7 +7,7 @@ namespace evmebex.ooReport
   /// </summary>
   [Serializable]
   // ReSharper disable once InconsistentNaming
-  public sealed class DataCellItem
+  public sealed partial class DataCellItem
   {
     /// <summary>
     /// The class is [Serializable], so renaming or retyping these fields changes the form that
@@ -93,79 +93,79 @@ namespace evmebex.ooReport
 
       // Matching upper-cases the caller's value with the current culture, so keywords match
       // whatever their case. A null value throws here before anything is stored.
-      if (StringTable.GetString(626086493) == value.ToUpper())
+      if (LookupStrings.GetString(626086493) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086493);
+        _formula = LookupStrings.GetString(626086493);
       }
 
-      if (StringTable.GetString(626086487) == value.ToUpper())
+      if (LookupStrings.GetString(626086487) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086487);
+        _formula = LookupStrings.GetString(626086487);
       }
       
-	  if (StringTable.GetString(626086467) == value.ToUpper())
+	  if (LookupStrings.GetString(626086467) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086467);
+        _formula = LookupStrings.GetString(626086467);
       }
       
-	  if (StringTable.GetString(626086451) == value.ToUpper())
+	  if (LookupStrings.GetString(626086451) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086451);
+        _formula = LookupStrings.GetString(626086451);
       }
       
-	  if (StringTable.GetString(626086445) == value.ToUpper())
+	  if (LookupStrings.GetString(626086445) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086445);
+        _formula = LookupStrings.GetString(626086445);
       }
       
-	  if (StringTable.GetString(626086439) == value.ToUpper())
+	  if (LookupStrings.GetString(626086439) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086439);
+        _formula = LookupStrings.GetString(626086439);
       }
       
-	  if (StringTable.GetString(626086417) == value.ToUpper())
+	  if (LookupStrings.GetString(626086417) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086417);
+        _formula = LookupStrings.GetString(626086417);
       }
       
-	  if (StringTable.GetString(626086415) == value.ToUpper())
+	  if (LookupStrings.GetString(626086415) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086415);
+        _formula = LookupStrings.GetString(626086415);
       }
       
-	  if (StringTable.GetString(626086651) == value.ToUpper())
+	  if (LookupStrings.GetString(626086651) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086651);
+        _formula = LookupStrings.GetString(626086651);
       }
       
-	  if (StringTable.GetString(626086646) == value.ToUpper())
+	  if (LookupStrings.GetString(626086646) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086646);
+        _formula = LookupStrings.GetString(626086646);
       }
       
 	  // A match here returns at once, so the stored formula keeps the table's spelling, not the
 	  // caller's.
-	  if (StringTable.GetString(626086624) == value.ToUpper())
+	  if (LookupStrings.GetString(626086624) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086624);
+        _formula = LookupStrings.GetString(626086624);
         return;
       }
       
-	  if (StringTable.GetString(626086497) == value.ToUpper())
+	  if (LookupStrings.GetString(626086497) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086497);
+        _formula = LookupStrings.GetString(626086497);
         return;
       }
       
-	  if (StringTable.GetString(626086788) == value.ToUpper())
+	  if (LookupStrings.GetString(626086788) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086788);
+        _formula = LookupStrings.GetString(626086788);
         return;
       }
       
-	  if (StringTable.GetString(626086513) == value.ToUpper())
+	  if (LookupStrings.GetString(626086513) == value.ToUpper())
       {
-        _formula = StringTable.GetString(626086513);
+        _formula = LookupStrings.GetString(626086513);
         return;
       }
 

@@ -4,8 +4,8 @@ namespace evmebex.ooReport
 	/// A typed list of DataCellItem built on CollectionBase. Indexing, adding and inserting all go
 	/// through the underlying list.
 	/// </summary>
-	[System.Serializable, System.Reflection.DefaultMember("Item")]
-	public sealed class DataCellCollection : System.Collections.CollectionBase
+	[System.Serializable]
+	public sealed partial class DataCellCollection : System.Collections.CollectionBase
 	{
 		public DataCellCollection()
 		{
@@ -36,10 +36,7 @@ namespace evmebex.ooReport
 			this.List.Insert(index, item);
 		}
 
-		/// <summary>
-		/// This takes a MeldavelData rather than a DataCellItem. The list matches by Equals.
-		/// </summary>
-		public void Remove(evmebex.ooReport.MeldavelData item)
+		public void Remove(DataCellItem item)
 		{
 			this.List.Remove(item);
 		}

@@ -96,39 +96,47 @@ namespace evmebex.ooReport
          //Collects the cells with the alias from all sheets (DataSet without range)
          public void LoadAliasCells()
          {
+             ForEachTextCell(_calc, delegate(ComRange gsoCell1)
+             {
+                 string s = gsoCell1.Formula().ToLower();
+                 if (s.IndexOf("<" + _aliasName.ToLower()) != -1)
+                 {
+                     DataCellItem dataCellItem1 = new DataCellItem();
+                     ConditionInfo adrItem = gsoCell1.GetInfo();
+                     dataCellItem1.SetColumn(adrItem.Operator);
+                     dataCellItem1.SetRow(adrItem.Formula1);
+                     dataCellItem1.SetFormula(s);
+                     dataCellItem1.SetFieldName(s.Substring(s.IndexOf('_') + 1));
+                     dataCellItem1.SetIndexSheet(adrItem.Type);
+                     _dataCellsCollection.Add(dataCellItem1);
+                 }
+             });
+         }
+
+
+         //Hands each text cell of all sheets, bound to its sheet, to found
+         internal static void ForEachTextCell(ExcelSession calc, Action<ComRange> found)
+         {
              object sheetObject = null;
              object contentCells = null;
              object cells = null;
              object cellsEnu = null;
              object cellAll = null;
-             Cell gsoCell1 = new Cell();
-             string s = string.Empty;
+             ComRange gsoCell1 = new ComRange();
 
-             for (short si = 0; si < _calc.GetHolder().kg(); si++)
+             for (short si = 0; si < calc.GetHolder().Count(); si++)
              {
-                 sheetObject = _calc.GetHolder().kk(si).cc();
+                 sheetObject = calc.GetHolder().GetWorkbook(si).Target();
                  contentCells = sheetObject.GetType().InvokeMember(StringTable.GetString(1283709118), BindingFlags.InvokeMethod, null, sheetObject, new object[] { 16 });
                  cells = contentCells.GetType().InvokeMember(StringTable.GetString(1283709142), BindingFlags.InvokeMethod, null, contentCells, null);
                  cellsEnu = cells.GetType().InvokeMember("createEnumeration", BindingFlags.InvokeMethod, null, cells, null);
                  while ((bool)cellsEnu.GetType().InvokeMember("hasMoreElements", BindingFlags.InvokeMethod, null, cellsEnu, null))
                  {
                      cellAll = cellsEnu.GetType().InvokeMember("nextElement", BindingFlags.InvokeMethod, null, cellsEnu, null);
-                     gsoCell1.bt(cellAll);
-                     gsoCell1.br(sheetObject);
-                     gsoCell1.bq(_calc.GetHolder().kk(si).cb());
-
-                     s = gsoCell1.bk().ToLower();
-                     if (s.IndexOf("<" + _aliasName.ToLower()) != -1)
-                     {
-                         DataCellItem dataCellItem1 = new DataCellItem();
-                         Bounds adrItem = gsoCell1.jw();
-                         dataCellItem1.SetColumn(adrItem.ah);
-                         dataCellItem1.SetRow(adrItem.ai);
-                         dataCellItem1.SetFormula(s);
-                         dataCellItem1.SetFieldName(s.Substring(s.IndexOf('_') + 1));
-                         dataCellItem1.SetIndexSheet(adrItem.ag);
-                         _dataCellsCollection.Add(dataCellItem1);
-                     }
+                     gsoCell1.Host(cellAll);
+                     gsoCell1.Application(sheetObject);
+                     gsoCell1.Handle(calc.GetHolder().GetWorkbook(si).Handle());
+                     found(gsoCell1);
                  }
              }
          }
@@ -137,13 +145,13 @@ namespace evmebex.ooReport
          //Collects the cells of the named range (DataSet with range)
          public void LoadRangeCells()
          {
-             Range gsoRange1 = new Range();
-             if (_calc.GetHolder().cf(_rangeName, ref _indexSheet, ref gsoRange1))
+             ComWorksheet gsoRange1 = new ComWorksheet();
+             if (_calc.GetHolder().TryFind(_rangeName, ref _indexSheet, ref gsoRange1))
              {
-                 int indexY  = gsoRange1.jw().ai;
-                 int indexY2 = gsoRange1.jw().ak;
-                 int indexX  = gsoRange1.jw().ah;
-                 int indexX2 = gsoRange1.jw().aj;
+                 int indexY  = gsoRange1.GetInfo().Formula1;
+                 int indexY2 = gsoRange1.GetInfo().FontColor;
+                 int indexX  = gsoRange1.GetInfo().Operator;
+                 int indexX2 = gsoRange1.GetInfo().FontStyle;
 
                  _rangeLevels = indexY2 - indexY + 1; //кількість рядків з даними
 
@@ -151,35 +159,35 @@ namespace evmebex.ooReport
                  {
                      for (int ix = indexX; ix <= indexX2; ix++)
                      {
-                         Cell cell = _calc.GetHolder().kk(_indexSheet).cb(ix, iy);
+                         ComRange cell = _calc.GetHolder().GetWorkbook(_indexSheet).GetRange(ix, iy);
                          if (cell != null)
                          {
-                             if (cell.jr() != string.Empty || cell.bk() != string.Empty)
+                             if (cell.Text() != string.Empty || cell.Formula() != string.Empty)
                              {
                                  DataCellItem dataCellItem1 = new DataCellItem();
                                  dataCellItem1.SetRow(iy);
                                  dataCellItem1.SetColumn(ix);
-                                 dataCellItem1.SetFormat(cell.jx());
+                                 dataCellItem1.SetFormat(cell.Status());
                                  string s1 = string.Empty;
-                                 string sV = cell.jr();
+                                 string sV = cell.Text();
                                  string sF = string.Empty;
-                                 if (cell.bk().ToUpper().IndexOf("<" + _aliasName.ToUpper()) != -1)
+                                 if (cell.Formula().ToUpper().IndexOf("<" + _aliasName.ToUpper()) != -1)
                                  {
-                                     s1 = cell.bk().Substring(cell.bk().IndexOf('_') + 1);
+                                     s1 = cell.Formula().Substring(cell.Formula().IndexOf('_') + 1);
                                      sV = string.Empty;
-                                     sF = cell.bk();
+                                     sF = cell.Formula();
                                  }
-                                 else if (cell.bk().IndexOf("<") != -1)
+                                 else if (cell.Formula().IndexOf("<") != -1)
                                  {
                                      s1 = string.Empty;
                                      sV = string.Empty;
-                                     sF = cell.bk();
+                                     sF = cell.Formula();
                                  }
-                                 else if (IsRangeMarker(cell.jr().ToUpper()))
+                                 else if (IsRangeMarker(cell.Text().ToUpper()))
                                  {
                                      s1 = string.Empty;
                                      sV = string.Empty;
-                                     sF = cell.jr().ToUpper();
+                                     sF = cell.Text().ToUpper();
                                  }
 
                                  dataCellItem1.SetText(sV);
@@ -293,22 +301,22 @@ namespace evmebex.ooReport
          * It is used to create formulas in ranges like <sum>, <avg>, <max>, <count> 
          * */
         {
-             Sheet gsoSheet1 = null;
+             ComWorkbook gsoSheet1 = null;
              DataCellItem wd = null;
-             gsoSheet1 = _calc.GetHolder().kk(indSheet);
+             gsoSheet1 = _calc.GetHolder().GetWorkbook(indSheet);
 
              for (int i = 0; i < _dataCellsCollection.Count; i++)
              {
                  wd = _dataCellsCollection.GetItem(i);
                  if (wd.GetRangeBasement())  //step 2 - is it for setting Formula - subtotal at last level and at level
                  {
-                     Cell  gsoCell2;
-                     Cell k2, k3, k4, k5, k6, k7, k8, k9, k10, k11, k12;
+                     ComRange  gsoCell2;
+                     ComRange k2, k3, k4, k5, k6, k7, k8, k9, k10, k11, k12;
                     
                      if (wd.GetFormula() == "<SUM>")
                      {
-                         gsoCell2 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = gsoCell2;
+                         gsoCell2 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = gsoCell2;
                          string[] nnxz35 = new string[7];
                          nnxz35[0] = "=SUM(";
                          nnxz35[1] = GetColumnLetter(wd.GetColumn());
@@ -317,12 +325,12 @@ namespace evmebex.ooReport
                          nnxz35[4] = GetColumnLetter(wd.GetColumn());
                          nnxz35[5] = (finishY + 1).ToString();
                          nnxz35[6] = ")";
-                         nn.bk(string.Concat(nnxz35));
+                         nn.Formula(string.Concat(nnxz35));
                      }
                      else if (wd.GetFormula() == "<AVG>")
                      {
-                         k2 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = k2;
+                         k2 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = k2;
                          string[] nnxz36 = new string[7];
                          nnxz36[0] = "=AVERAGE(";
                          nnxz36[1] = GetColumnLetter(wd.GetColumn());
@@ -331,12 +339,12 @@ namespace evmebex.ooReport
                          nnxz36[4] = GetColumnLetter(wd.GetColumn());
                          nnxz36[5] = (finishY + 1).ToString();
                          nnxz36[6] = ")";
-                         nn.bk(string.Concat(nnxz36));
+                         nn.Formula(string.Concat(nnxz36));
                      }
                      else if (wd.GetFormula() == "<MAX>")
                      {
-                         k3 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = k3;
+                         k3 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = k3;
                          string[] nnxz37 = new string[7];
                          nnxz37[0] = "=MAX(";
                          nnxz37[1] = GetColumnLetter(wd.GetColumn());
@@ -345,12 +353,12 @@ namespace evmebex.ooReport
                          nnxz37[4] = GetColumnLetter(wd.GetColumn());
                          nnxz37[5] = (finishY + 1).ToString();
                          nnxz37[6] = ")";
-                         nn.bk(string.Concat(nnxz37));
+                         nn.Formula(string.Concat(nnxz37));
                      }
                      else if (wd.GetFormula() == "<MIN>")
                      {
-                         k4 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = k4;
+                         k4 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = k4;
                          string[] nnxz38 = new string[7];
                          nnxz38[0] = "=MIN(";
                          nnxz38[1] = GetColumnLetter(wd.GetColumn());
@@ -359,12 +367,12 @@ namespace evmebex.ooReport
                          nnxz38[4] = GetColumnLetter(wd.GetColumn());
                          nnxz38[5] = (finishY + 1).ToString();
                          nnxz38[6] = ")";
-                         nn.bk(string.Concat(nnxz38));
+                         nn.Formula(string.Concat(nnxz38));
                      }
                      else if (wd.GetFormula() == "<COUNT>")
                      {
-                         k5 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = k5;
+                         k5 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = k5;
                          string[] nnxz39 = new string[7];
                          nnxz39[0] = "=COUNT(";
                          nnxz39[1] = GetColumnLetter(wd.GetColumn());
@@ -373,12 +381,12 @@ namespace evmebex.ooReport
                          nnxz39[4] = GetColumnLetter(wd.GetColumn());
                          nnxz39[5] = (finishY + 1).ToString();
                          nnxz39[6] = ")";
-                         nn.bk(string.Concat(nnxz39));
+                         nn.Formula(string.Concat(nnxz39));
                      }
                      else if (wd.GetFormula() == "<START_SUM>")
                      {
-                         k6 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = k6;
+                         k6 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = k6;
                          string[] nnxz40 = new string[7];
                          nnxz40[0] = "=SUM(";
                          nnxz40[1] = GetColumnLetter(wd.GetColumn());
@@ -387,12 +395,12 @@ namespace evmebex.ooReport
                          nnxz40[4] = GetColumnLetter(wd.GetColumn());
                          nnxz40[5] = (finishY + 1).ToString();
                          nnxz40[6] = ")";
-                         nn.bk(string.Concat(nnxz40));
+                         nn.Formula(string.Concat(nnxz40));
                      }
                      else if (wd.GetFormula() == "<START_AVG>")
                      {
-                         k7 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = k7;
+                         k7 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = k7;
                          string[] nnxz41 = new string[7];
                          nnxz41[0] = "=AVERAGE(";
                          nnxz41[1] = GetColumnLetter(wd.GetColumn());
@@ -401,12 +409,12 @@ namespace evmebex.ooReport
                          nnxz41[4] = GetColumnLetter(wd.GetColumn());
                          nnxz41[5] = (finishY + 1).ToString();
                          nnxz41[6] = ")";
-                         nn.bk(string.Concat(nnxz41));
+                         nn.Formula(string.Concat(nnxz41));
                      }
                      else if (wd.GetFormula() == "<START_MAX>")
                      {
-                         k8 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = k8;
+                         k8 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = k8;
                          string[] nnxz42 = new string[7];
                          nnxz42[0] = "=MAX(";
                          nnxz42[1] = GetColumnLetter(wd.GetColumn());
@@ -415,12 +423,12 @@ namespace evmebex.ooReport
                          nnxz42[4] = GetColumnLetter(wd.GetColumn());
                          nnxz42[5] = (finishY + 1).ToString();
                          nnxz42[6] = ")";
-                         nn.bk(string.Concat(nnxz42));
+                         nn.Formula(string.Concat(nnxz42));
                      }
                      else if (wd.GetFormula() == "<START_MIN>")
                      {
-                         k9 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = k9;
+                         k9 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = k9;
                          string[] nnxz43 = new string[7];
                          nnxz43[0] = "=MIN(";
                          nnxz43[1] = GetColumnLetter(wd.GetColumn());
@@ -429,12 +437,12 @@ namespace evmebex.ooReport
                          nnxz43[4] = GetColumnLetter(wd.GetColumn());
                          nnxz43[5] = (finishY + 1).ToString();
                          nnxz43[6] = ")";
-                         nn.bk(string.Concat(nnxz43));
+                         nn.Formula(string.Concat(nnxz43));
                      }
                      else if (wd.GetFormula() == "<START_COUNT>")
                      {
-                         k10 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = k10;
+                         k10 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = k10;
                          string[] nnxz44 = new string[7];
                          nnxz44[0] = "=COUNT(";
                          nnxz44[1] = GetColumnLetter(wd.GetColumn());
@@ -443,12 +451,12 @@ namespace evmebex.ooReport
                          nnxz44[4] = GetColumnLetter(wd.GetColumn());
                          nnxz44[5] = (finishY + 1).ToString();
                          nnxz44[6] = ")";
-                         nn.bk(string.Concat(nnxz44));
+                         nn.Formula(string.Concat(nnxz44));
                      }
                      else if (wd.GetFormula() == "<FORMULA>")
                      {
-                         k11 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         Cell nn = k11;
+                         k11 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         ComRange nn = k11;
                          string[] nnxz45 = new string[7];
                          nnxz45[0] = "=";
                          nnxz45[1] = GetColumnLetter(wd.GetColumn());
@@ -457,12 +465,12 @@ namespace evmebex.ooReport
                          nnxz45[4] = GetColumnLetter(wd.GetColumn());
                          nnxz45[5] = (finishY + 1).ToString();
                          nnxz45[6] = ")";
-                         nn.bk(string.Concat(nnxz45));
+                         nn.Formula(string.Concat(nnxz45));
                      }
                      else if (wd.GetFormula() == StringTable.GetString(1283708969) || wd.GetFormula() == StringTable.GetString(1283708980))
                      {
-                         k12 = gsoSheet1.cb(wd.GetColumn(), indexOffset);
-                         k12.bk(string.Empty);
+                         k12 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
+                         k12.Formula(string.Empty);
                      }
                  }
              }
@@ -471,14 +479,14 @@ namespace evmebex.ooReport
 
          private void InsertGroupRows (short indSheet, int start_in_row, int startX, int finishX, int finishY, int indexGroup)
          {
-             Sheet gsoSheet1 = null;
-             Range gsoRange1 = null;
+             ComWorkbook gsoSheet1 = null;
+             ComWorksheet gsoRange1 = null;
 
              string gName = string.Empty;
              int indY = 0, indYend = 0, count = 0;
 
-             gsoSheet1 = _calc.GetHolder().kk(indSheet);
-             gName = gsoSheet1.cb(indexGroup, startX).jr ();
+             gsoSheet1 = _calc.GetHolder().GetWorkbook(indSheet);
+             gName = gsoSheet1.GetRange(indexGroup, startX).Text ();
 
              indY = startX;
              indYend = startX;
@@ -486,18 +494,18 @@ namespace evmebex.ooReport
              for (; indY <= finishY + count; indY++)
              {               
                  
-                 if (gName != gsoSheet1.cb(indexGroup, indY).jr())
+                 if (gName != gsoSheet1.GetRange(indexGroup, indY).Text())
                  {                 
-                     gsoSheet1.kb().bh (indY, 1);
+                     gsoSheet1.GetPages().SetItem (indY, 1);
                      count = count + 1;
                      //новий рядок з розрахунками - <onc> для групи
-                     gsoRange1 = gsoSheet1.cb(start_in_row, finishY + count, finishX, finishY + count);
-                     gsoRange1.bq(indSheet, start_in_row, indY);
-                     gsoSheet1.cb(0, indY).bj ("x");
-                     gsoSheet1.ke(start_in_row, indYend, finishX, indY - 1);
+                     gsoRange1 = gsoSheet1.AddWorksheet(start_in_row, finishY + count, finishX, finishY + count);
+                     gsoRange1.Create(indSheet, start_in_row, indY);
+                     gsoSheet1.GetRange(0, indY).Value ("x");
+                     gsoSheet1.Insert(start_in_row, indYend, finishX, indY - 1);
                      
-                     string ss = gsoSheet1.cb(indexGroup, indY-1).jr () +" Group" ;
-                     gsoSheet1.cb(indexGroup, indY).bj (ss);
+                     string ss = gsoSheet1.GetRange(indexGroup, indY-1).Text () +" Group" ;
+                     gsoSheet1.GetRange(indexGroup, indY).Value (ss);
 
                      SetGroupFormulas(indSheet, start_in_row, indYend, finishX, indY-1, indY );
                      
@@ -505,41 +513,41 @@ namespace evmebex.ooReport
                      //очищаємо всі <onc> в групі
                      for (int i = start_in_row; i <= finishX; i++)
                      {
-                         if (gsoSheet1.cb(i, indY).bk().ToUpper() == "<ONC>") { gsoSheet1.cb(i, indY).bj (""); }
+                         if (gsoSheet1.GetRange(i, indY).Formula().ToUpper() == "<ONC>") { gsoSheet1.GetRange(i, indY).Value (""); }
                      }
 
-                     for (; gsoSheet1.cb(0, indY).jr() == "x"; indY++)
+                     for (; gsoSheet1.GetRange(0, indY).Text() == "x"; indY++)
                      {
                      }
-                     gName = gsoSheet1.cb(indexGroup, indY).jr();
+                     gName = gsoSheet1.GetRange(indexGroup, indY).Text();
                      indYend = indY;
                  }                 
              }
          }
 
 
-        private void WriteValue(Cell cell, DataRow dr, string fieldName)
+        internal static void WriteValue(ComRange cell, DataRow dr, string fieldName)
         {
-            if (GetColumnType(fieldName) == System.Type.GetType("System.Decimal"))
+            if (dr.Table.Columns[fieldName].DataType == System.Type.GetType("System.Decimal"))
             {
-                cell.bj((decimal)dr[fieldName]);
+                cell.Value((decimal)dr[fieldName]);
             }
-            else if (GetColumnType(fieldName) == System.Type.GetType("System.Int32"))
+            else if (dr.Table.Columns[fieldName].DataType == System.Type.GetType("System.Int32"))
             {
-                cell.bj((decimal)((System.Int32)dr[fieldName]));
+                cell.Value((decimal)((System.Int32)dr[fieldName]));
             }
-            else if (GetColumnType(fieldName) == System.Type.GetType("System.DateTime"))
+            else if (dr.Table.Columns[fieldName].DataType == System.Type.GetType("System.DateTime"))
             {
-                cell.bj((DateTime)dr[fieldName]);
+                cell.Value((DateTime)dr[fieldName]);
             }
-            else if (GetColumnType(fieldName) == System.Type.GetType("System.String"))
+            else if (dr.Table.Columns[fieldName].DataType == System.Type.GetType("System.String"))
             {
-                cell.bj(dr[fieldName].ToString());
+                cell.Value(dr[fieldName].ToString());
             }
         }
 
 
-        private void WriteTotals(Sheet sheet, int startRow, int totalRow, int lastRow)
+        private void WriteTotals(ComWorkbook sheet, int startRow, int totalRow, int lastRow)
         {
             string groupMarker1 = StringTable.GetString(1283708969);
             string groupMarker2 = StringTable.GetString(1283708980);
@@ -556,13 +564,13 @@ namespace evmebex.ooReport
                 string prefix = GetFormulaPrefix(formula);
                 if (formula == "<ONC>" || formula == groupMarker1 || formula == groupMarker2)
                 {
-                    sheet.cc(wd.GetColumn(), totalRow).bk(string.Empty);
-                    sheet.cc(wd.GetColumn(), totalRow).bj(string.Empty);
+                    sheet.GetRangeByIndex(wd.GetColumn(), totalRow).Formula(string.Empty);
+                    sheet.GetRangeByIndex(wd.GetColumn(), totalRow).Value(string.Empty);
                 }
                 else if (prefix != null)
                 {
                     string letter = GetColumnLetter(wd.GetColumn());
-                    sheet.cc(wd.GetColumn(), totalRow).bk(prefix + letter + (startRow + 1).ToString() + ":" + letter + lastRow.ToString() + ")");
+                    sheet.GetRangeByIndex(wd.GetColumn(), totalRow).Formula(prefix + letter + (startRow + 1).ToString() + ":" + letter + lastRow.ToString() + ")");
                 }
             }
         }
@@ -571,26 +579,26 @@ namespace evmebex.ooReport
         private void WriteRangeData()
         {
             DataCellItem wd = null;
-            Cell cell = null;
+            ComRange cell = null;
             DataRow dr = null;
             float progress = 0;
 
-            Sheet sheet = _calc.GetHolder().kk(_indexSheet);
-            Range range = _calc.GetHolder().kk(_indexSheet).kc(_rangeName);
-            int startRow = range.jw().ai;
-            int endRow = range.jw().ak;
-            int startColumn = range.jw().ah;
-            int endColumn = range.jw().aj;
+            ComWorkbook sheet = _calc.GetHolder().GetWorkbook(_indexSheet);
+            ComWorksheet range = _calc.GetHolder().GetWorkbook(_indexSheet).TryGetWorksheet(_rangeName);
+            int startRow = range.GetInfo().Formula1;
+            int endRow = range.GetInfo().FontColor;
+            int startColumn = range.GetInfo().Operator;
+            int endColumn = range.GetInfo().FontStyle;
 
-            sheet.kb().bh(endRow, (GetRowCount() - 1) * (endRow - startRow));
+            sheet.GetPages().SetItem(endRow, (GetRowCount() - 1) * (endRow - startRow));
 
             for (int rowIndex = 0; rowIndex < GetRowCount(); rowIndex++)
             {
                 int offset = (_rangeLevels - 1) * rowIndex;
                 if (rowIndex != GetRowCount() - 1)
                 {
-                    range = sheet.cb(startColumn, startRow + offset, endColumn, endRow + offset - 1);
-                    range.bq(_indexSheet, startColumn, startRow + offset + (_rangeLevels - 1));
+                    range = sheet.AddWorksheet(startColumn, startRow + offset, endColumn, endRow + offset - 1);
+                    range.Create(_indexSheet, startColumn, startRow + offset + (_rangeLevels - 1));
                 }
 
                 for (int i = 0; i < _dataCellsCollection.Count; i++)
@@ -598,7 +606,7 @@ namespace evmebex.ooReport
                     wd = _dataCellsCollection.GetItem(i);
                     if (!wd.GetRangeBasement())
                     {
-                        cell = sheet.cb(wd.GetColumn(), wd.GetRow() + offset);
+                        cell = sheet.GetRange(wd.GetColumn(), wd.GetRow() + offset);
                         if (wd.GetFieldName() != string.Empty && HasColumn(wd.GetFieldName()))
                         {
                             dr = GetDataRow(rowIndex);
@@ -661,11 +669,11 @@ namespace evmebex.ooReport
                 wd = _dataCellsCollection.GetItem(i);
                 if (wd.GetRangeBasement() && wd.GetFormula() == "<ONC>")
                 {
-                    range = _calc.GetHolder().kk(_indexSheet).kc(_rangeName);
-                    startRow = range.jw().ai;
-                    endRow = range.jw().ak;
-                    startColumn = range.jw().ah;
-                    endColumn = range.jw().aj;
+                    range = _calc.GetHolder().GetWorkbook(_indexSheet).TryGetWorksheet(_rangeName);
+                    startRow = range.GetInfo().Formula1;
+                    endRow = range.GetInfo().FontColor;
+                    startColumn = range.GetInfo().Operator;
+                    endColumn = range.GetInfo().FontStyle;
                     InsertGroupRows(_indexSheet, startColumn, startRow, endColumn, endRow, wd.GetColumn());
                     grouped = true;
                 }
@@ -673,28 +681,28 @@ namespace evmebex.ooReport
 
             if (grouped)
             {
-                range = _calc.GetHolder().kk(_indexSheet).kc(_rangeName);
-                startRow = range.jw().ai;
-                endRow = range.jw().ak;
-                startColumn = range.jw().ah;
-                endColumn = range.jw().aj;
+                range = _calc.GetHolder().GetWorkbook(_indexSheet).TryGetWorksheet(_rangeName);
+                startRow = range.GetInfo().Formula1;
+                endRow = range.GetInfo().FontColor;
+                startColumn = range.GetInfo().Operator;
+                endColumn = range.GetInfo().FontStyle;
 
                 WriteTotals(sheet, startRow, endRow, endRow - 1);
 
-                sheet.ke(startColumn, startRow, endColumn, endRow - 1);
-                sheet.cb(startColumn, endRow).bj(StringTable.GetString(1283708441));
+                sheet.Insert(startColumn, startRow, endColumn, endRow - 1);
+                sheet.GetRange(startColumn, endRow).Value(StringTable.GetString(1283708441));
                 for (int row = startRow; row <= endRow; row++)
                 {
-                    sheet.cb(0, row).bj(string.Empty);
+                    sheet.GetRange(0, row).Value(string.Empty);
                 }
             }
             else
             {
-                _calc.GetHolder().cf(_rangeName, ref _indexSheet, ref range);
-                startRow = range.jw().ai;
-                endRow = range.jw().ak;
-                startColumn = range.jw().ah;
-                endColumn = range.jw().aj;
+                _calc.GetHolder().TryFind(_rangeName, ref _indexSheet, ref range);
+                startRow = range.GetInfo().Formula1;
+                endRow = range.GetInfo().FontColor;
+                startColumn = range.GetInfo().Operator;
+                endColumn = range.GetInfo().FontStyle;
 
                 WriteTotals(sheet, startRow, endRow, endRow);
             }
@@ -706,7 +714,7 @@ namespace evmebex.ooReport
             short gsoIndexSheet = 0;
             
 	        DataCellItem wd = null;
-            Cell gsoCell2 = null;
+            ComRange gsoCell2 = null;
             System.Data.DataRow dr = null;
 
             float XXX = 0;
@@ -722,22 +730,22 @@ namespace evmebex.ooReport
                 if (skd != "" && HasColumn(skd))
                 {
                     dr = GetDataRow(_position);
-                    gsoCell2 = _calc.GetHolder().kk(gsoIndexSheet).cb(iwd, ivd);
+                    gsoCell2 = _calc.GetHolder().GetWorkbook(gsoIndexSheet).GetRange(iwd, ivd);
                     if (GetColumnType(wd.GetFieldName()) == System.Type.GetType("System.Decimal"))
                     {
-                        gsoCell2.bj((decimal)dr[wd.GetFieldName()]);
+                        gsoCell2.Value((decimal)dr[wd.GetFieldName()]);
                     }
                     else if (GetColumnType(wd.GetFieldName()) == System.Type.GetType("System.Int32"))
                     {
-                        gsoCell2.bj((decimal)((System.Int32)dr[wd.GetFieldName()]));
+                        gsoCell2.Value((decimal)((System.Int32)dr[wd.GetFieldName()]));
                     }
                     else if (GetColumnType(wd.GetFieldName()) == System.Type.GetType("System.DateTime"))
                     {
-                        gsoCell2.bj((DateTime)dr[wd.GetFieldName()]);
+                        gsoCell2.Value((DateTime)dr[wd.GetFieldName()]);
                     }
                     else if (GetColumnType(wd.GetFieldName()) == System.Type.GetType("System.String"))                                          
                     {
-                        gsoCell2.bj(dr[wd.GetFieldName()].ToString ());
+                        gsoCell2.Value(dr[wd.GetFieldName()].ToString ());
                     }
                     
                 }

@@ -8,14 +8,8 @@ namespace evmebex.ooReport
     /// Typed wrapper over CollectionBase. The indexer casts, so an entry that is not a DataCellItem
     /// throws InvalidCastException when read.
     /// </summary>
-    [Serializable]
-    public sealed class DataCellCollection : System.Collections.CollectionBase
+    public sealed partial class DataCellCollection
     {
-        public DataCellCollection()
-        {
-
-        }
-
         public DataCellItem this[int index]
         {
             get {
@@ -48,7 +42,7 @@ namespace evmebex.ooReport
             this.List.Insert(index, value);
         }
 
-        public void RemoveData(MeldavelData value)
+        public void RemoveData(DataCellItem value)
         {
             this.List.Remove(value);
         }
@@ -59,23 +53,8 @@ namespace evmebex.ooReport
     /// Accessors are paired methods, not properties. The overload with no argument reads and the
     /// overload with one argument writes.
     /// </summary>
-    [Serializable]
-    public sealed class DataCellItem
+    public sealed partial class DataCellItem
     {
-        private int _row;
-        private int _column;
-        private string _formula = string.Empty;
-        private string _text = string.Empty;
-        private short _indexSheet;
-        private int _format;
-        private string _fieldName = string.Empty;
-        private int _rangeLevel;
-        private bool _rangeBasement;
-
-        public DataCellItem()
-        {
-        }
-
         public int Row()
         {
             return _row;
@@ -140,9 +119,9 @@ namespace evmebex.ooReport
             {
                 _formula = Constants.lfPage;
             }
-            if (LookupStrings.iq(2039269743) == (FormulaVal.ToUpper()))
+            if (LookupStrings.GetString(2039269743) == (FormulaVal.ToUpper()))
             {
-                _formula = LookupStrings.iq(2039269743);
+                _formula = LookupStrings.GetString(2039269743);
             }
             // From here on, each match stores the upper-case keyword and returns before the plain
             // assignment at the end.

@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Text;
 
 ///<summary>String table</summary>
-internal static class StringTable
+internal static class LookupStrings
 {
    private static BinaryReader IO;
    private static byte[] KEY;
@@ -90,7 +90,7 @@ internal static class StringTable
       {
          LEN &= int.MaxValue;
       }
-      byte[] BUF = Scrambler.Scramble(STR, IO.ReadBytes(LEN));
+      byte[] BUF = ByteTransform.Transform(STR, IO.ReadBytes(LEN));
       if(!(TOKEN == null) != OBS)
       {
          for(int I = 0; I < LEN; I++)
