@@ -291,11 +291,9 @@ public sealed class ExcelSession
 		string ExcelColumnName = string.Empty;
 		if (x > 25)
 		{
-			// Columns past 25 take two letters: the first is (x + 1) / 26 - 1 + 'A' and the second
-			// is x % 26 + 'A'. For example, x = 26 gives "AA" and x = 27 gives "AB". The
-			// first-letter formula is not a general base-26 conversion, so check it before
-			// widening the range.
-			ExcelColumnName = System.Convert.ToChar((x + 1) / 26 + 65 - 1).ToString() + System.Convert.ToChar((x % 26 + 65)).ToString();
+			// Columns past 25 take two letters: the first is x / 26 - 1 + 'A' and the second is
+			// x % 26 + 'A'. For example, x = 26 gives "AA" and x = 51 gives "AZ".
+			ExcelColumnName = System.Convert.ToChar(x / 26 + 65 - 1).ToString() + System.Convert.ToChar((x % 26 + 65)).ToString();
 		}
 		else
 		{
