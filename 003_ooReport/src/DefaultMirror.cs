@@ -1,5 +1,5 @@
 /// <summary>
-/// Adds no members beyond ProxyRoot, only a public parameterless constructor.
+/// Adds no members beyond ComWorksheetBase, only a public parameterless constructor.
 /// </summary>
 public sealed class DefaultMirror : ComWorksheetBase
 {
