@@ -137,8 +137,8 @@ public sealed class LateBoundWrapper
     }
 
     /// <summary>
-    /// Returns the first position whose item resolves name through TryGetWorksheet. On a miss, index is 0 and
-    /// mirror is null. CountItems is called again on every pass.
+    /// Returns the first position whose item resolves name through TryGetWorksheet. On a miss,
+    /// index is 0 and mirror is null. CountItems is called again on every pass.
     /// </summary>
     public bool FindByName(string name, ref short index, ref ComWorksheet mirror)
     {
