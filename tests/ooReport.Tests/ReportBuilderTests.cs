@@ -84,11 +84,16 @@ public class ReportBuilderTests
 
         ReportBuilder builder = new ReportBuilder();
         int after = 0;
-        builder.AddBeforeRenderHandler(delegate(ReportBuilder sender) { sender.Cancel(); });
+        ReportBuilder.BeforeRenderHandler cancel = delegate(ReportBuilder sender) { sender.Cancel(); };
+        builder.AddBeforeRenderHandler(cancel);
         builder.AddAfterRenderHandler(delegate { after++; });
 
-        builder.SaveReport("out");
+        builder.ShowReport();
         Assert.Equal(1, after);
+
+        builder.RemoveBeforeRenderHandler(cancel);
+        builder.SaveReport("out");
+        Assert.Equal(2, after);
     }
 
     [Fact]
