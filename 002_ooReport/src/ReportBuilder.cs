@@ -164,6 +164,8 @@ public sealed class ReportBuilder : Component
     /// </summary>
     private void ExecQuery()
     {
+        // A cancel ends only the run it was given in; each run starts anew.
+        m_IsAbort = false;
         RaiseBeforeRender();
         m_Report.Connect();
         if (m_Report.IsConnected())
@@ -219,8 +221,6 @@ public sealed class ReportBuilder : Component
     public void ShowReport()
     {
         ExecQuery();
-        // m_IsAbort is never reset here, so after one Cancel every later output call on this
-        // instance skips its output step.
         if (!m_IsAbort)
         {
             m_Report.SetSaved(true);
@@ -344,9 +344,10 @@ public sealed class ReportBuilder : Component
     {
         // Any number may be passed; the builder does not compare it to the total, so handlers must
         // not assume it stays within range.
-        if ((OnRecordRead != null))
+        ProgressHandler handler = OnRecordRead;
+        if ((handler != null))
         {
-            OnRecordRead(this, nIndex);
+            handler(this, nIndex);
         }
     }
 

@@ -78,7 +78,7 @@ public class ReportBuilderTests
     }
 
     [Fact]
-    public void CancelFromBeforeRenderStillClosesTheRunAndSkipsTheSave()
+    public void CancelFromBeforeRenderClosesTheRunAndALaterSaveRunsAgain()
     {
         Assert.ThrowsAny<Exception>(delegate { new ReportBuilder().SaveReport("out"); });
 
@@ -92,7 +92,7 @@ public class ReportBuilderTests
         Assert.Equal(1, after);
 
         builder.RemoveBeforeRenderHandler(cancel);
-        builder.SaveReport("out");
+        Assert.ThrowsAny<Exception>(delegate { builder.SaveReport("out"); });
         Assert.Equal(2, after);
     }
 
