@@ -193,7 +193,7 @@ namespace evmebex.ooReport
                                  dataCellItem1.SetText(sV);
                                  dataCellItem1.SetFormula(sF);
                                  dataCellItem1.SetFieldName(s1);
-                                 dataCellItem1.SetRangeLevel(indexY - indexY2 + 1);
+                                 dataCellItem1.SetRangeLevel(indexY2 - indexY + 1);
                                  if (iy == indexY2)
                                  {
                                      dataCellItem1.SetRangeBasement(true);
@@ -217,6 +217,7 @@ namespace evmebex.ooReport
          /// </summary>
          public void  Fill()
          {
+             _stop = false;
              _dataCellsCollection.Clear();
              if (_dataSet == null && _dataTable == null && _dataView == null)
              {
@@ -291,7 +292,7 @@ namespace evmebex.ooReport
             if (formula == "<START_MAX>") return "=MAX(";
             if (formula == "<START_MIN>") return "=MIN(";
             if (formula == "<START_COUNT>") return "=COUNT(";
-            if (formula == "<FORMULA>") return "=";
+            if (formula == "<FORMULA>") return "=(";
             return null;
         }
 
@@ -458,7 +459,7 @@ namespace evmebex.ooReport
                          k11 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
                          ComRange nn = k11;
                          string[] nnxz45 = new string[7];
-                         nnxz45[0] = "=";
+                         nnxz45[0] = "=(";
                          nnxz45[1] = GetColumnLetter(wd.GetColumn());
                          nnxz45[2] = (startX + 1).ToString();
                          nnxz45[3] = ":";
@@ -528,6 +529,11 @@ namespace evmebex.ooReport
 
         internal static void WriteValue(ComRange cell, DataRow dr, string fieldName)
         {
+            if (dr.IsNull(fieldName))
+            {
+                cell.Value(string.Empty);
+                return;
+            }
             if (dr.Table.Columns[fieldName].DataType == System.Type.GetType("System.Decimal"))
             {
                 cell.Value((decimal)dr[fieldName]);
@@ -731,6 +737,11 @@ namespace evmebex.ooReport
                 {
                     dr = GetDataRow(_position);
                     gsoCell2 = _calc.GetHolder().GetWorkbook(gsoIndexSheet).GetRange(iwd, ivd);
+                    if (dr.IsNull(wd.GetFieldName()))
+                    {
+                        gsoCell2.Value(string.Empty);
+                        continue;
+                    }
                     if (GetColumnType(wd.GetFieldName()) == System.Type.GetType("System.Decimal"))
                     {
                         gsoCell2.Value((decimal)dr[wd.GetFieldName()]);
