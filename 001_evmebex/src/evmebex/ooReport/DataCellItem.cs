@@ -92,59 +92,68 @@ namespace evmebex.ooReport
       _fieldName = string.Empty;
 
       // Matching upper-cases the caller's value with the current culture, so keywords match
-      // whatever their case. A null value throws here before anything is stored.
+      // whatever their case, and a match returns at once with the table's spelling. A null value
+      // throws here before anything is stored.
       if (LookupStrings.GetString(626086493) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086493);
+        return;
       }
 
       if (LookupStrings.GetString(626086487) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086487);
+        return;
       }
       
 	  if (LookupStrings.GetString(626086467) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086467);
+        return;
       }
       
 	  if (LookupStrings.GetString(626086451) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086451);
+        return;
       }
       
 	  if (LookupStrings.GetString(626086445) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086445);
+        return;
       }
       
 	  if (LookupStrings.GetString(626086439) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086439);
+        return;
       }
       
 	  if (LookupStrings.GetString(626086417) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086417);
+        return;
       }
       
 	  if (LookupStrings.GetString(626086415) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086415);
+        return;
       }
       
 	  if (LookupStrings.GetString(626086651) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086651);
+        return;
       }
       
 	  if (LookupStrings.GetString(626086646) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086646);
+        return;
       }
       
-	  // A match here returns at once, so the stored formula keeps the table's spelling, not the
-	  // caller's.
 	  if (LookupStrings.GetString(626086624) == value.ToUpper())
       {
         _formula = LookupStrings.GetString(626086624);

@@ -82,49 +82,58 @@ namespace evmebex.ooReport
             // Setting a formula always clears FieldName, so assign FieldName after Formula. A null
             // FormulaVal throws at ToUpper.
             _fieldName = string.Empty;
-            // Keywords match whatever casing the caller uses.
+            // Keywords match whatever casing the caller uses; each match stores the upper-case
+            // keyword and returns before the plain assignment at the end.
             if (Constants.vbTop == (FormulaVal.ToUpper()))
             {
                 _formula = Constants.vbTop;
+                return;
             }
             if (Constants.vbRight == (FormulaVal.ToUpper()))
             {
                 _formula = Constants.vbRight;
+                return;
             }
             if (Constants.vbLeft == (FormulaVal.ToUpper()))
             {
                 _formula = Constants.vbLeft;
+                return;
             }
             if (Constants.vbHLine == (FormulaVal.ToUpper()))
             {
                 _formula = Constants.vbHLine;
+                return;
             }
             if (Constants.vbVLine == (FormulaVal.ToUpper()))
             {
                 _formula = Constants.vbVLine;
+                return;
             }
             if (Constants.vbFullBox == (FormulaVal.ToUpper()))
             {
                 _formula = Constants.vbFullBox;
+                return;
             }
             if (Constants.vbBottom == (FormulaVal.ToUpper()))
             {
                 _formula = Constants.vbBottom;
+                return;
             }
             if (Constants.vbframe == (FormulaVal.ToUpper()))
             {
                 _formula = Constants.vbframe;
+                return;
             }
             if (Constants.lfPage == (FormulaVal.ToUpper()))
             {
                 _formula = Constants.lfPage;
+                return;
             }
             if (LookupStrings.GetString(2039269743) == (FormulaVal.ToUpper()))
             {
                 _formula = LookupStrings.GetString(2039269743);
+                return;
             }
-            // From here on, each match stores the upper-case keyword and returns before the plain
-            // assignment at the end.
             if (Constants.lfPageTop == (FormulaVal.ToUpper()))
             {
                 _formula = Constants.lfPageTop;
