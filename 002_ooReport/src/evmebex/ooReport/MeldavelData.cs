@@ -106,7 +106,7 @@ namespace evmebex.ooReport
                      dataCellItem1.SetColumn(adrItem.Operator);
                      dataCellItem1.SetRow(adrItem.Formula1);
                      dataCellItem1.SetFormula(s);
-                     dataCellItem1.SetFieldName(s.Substring(s.IndexOf('_') + 1));
+                     dataCellItem1.SetFieldName(s.Substring(s.IndexOf('_') + 1).TrimEnd('>'));
                      dataCellItem1.SetIndexSheet(adrItem.Type);
                      _dataCellsCollection.Add(dataCellItem1);
                  }
@@ -173,7 +173,7 @@ namespace evmebex.ooReport
                                  string sF = string.Empty;
                                  if (cell.Formula().ToUpper().IndexOf("<" + _aliasName.ToUpper()) != -1)
                                  {
-                                     s1 = cell.Formula().Substring(cell.Formula().IndexOf('_') + 1);
+                                     s1 = cell.Formula().Substring(cell.Formula().IndexOf('_') + 1).TrimEnd('>');
                                      sV = string.Empty;
                                      sF = cell.Formula();
                                  }
