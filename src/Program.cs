@@ -3,9 +3,7 @@ using System.Windows.Forms;
 
 static class Program
 {
-    // ///////////////////////////////////////////////////////////////////////
-    // BeginSub Main
-        [STAThread]
+    [STAThread]
     static void Main()
     {
         Application.EnableVisualStyles();
@@ -13,6 +11,4 @@ static class Program
         Application.SetCompatibleTextRenderingDefault(false);
         Application.Run(new MainForm());
     }
-    // EndSub Main
-    // ///////////////////////////////////////////////////////////////////////
 }
