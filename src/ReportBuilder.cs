@@ -80,49 +80,49 @@ public sealed class ReportBuilder : Component
     /// <summary>
     /// 增加DataSet到对象列表
     /// </summary>
-    public void BindDataSet(string Object1, string Object2, DataSet value)
+    public void BindDataSet(string aliasName, string rangeName, DataSet value)
     {
-        m_DataCollection.Add(Object1, Object2, value);
+        m_DataCollection.Add(aliasName, rangeName, value);
     }
     
     /// <summary>
     /// 增加DataTable到对象列表
     /// </summary>
-    public void BindDataTable(string Object1, string Object2, DataTable value)
+    public void BindDataTable(string aliasName, string rangeName, DataTable value)
     {
-        m_DataCollection.Add(Object1, Object2, value);
+        m_DataCollection.Add(aliasName, rangeName, value);
     }
     
     /// <summary>
     /// 增加DataView到对象列表
     /// </summary>
-    public void BindDataView(string Object1, string Object2, DataView value)
+    public void BindDataView(string aliasName, string rangeName, DataView value)
     {
-        m_DataCollection.Add(Object1, Object2, value);
+        m_DataCollection.Add(aliasName, rangeName, value);
     }
     
     /// <summary>
     /// 增加DataView到对象列表
     /// </summary>
-    public void BindDataViewSource(string Object1, DataView value)
+    public void BindDataViewSource(string aliasName, DataView value)
     {
-        m_DataCollection.Add(Object1, value);
+        m_DataCollection.Add(aliasName, value);
     }
     
     /// <summary>
     /// 增加DataTable到对象列表
     /// </summary>
-    public void BindDataTableLimited(string Object1, DataTable Value, int Object2)
+    public void BindDataTableLimited(string aliasName, DataTable value, int position)
     {
-        m_DataCollection.Add(Object1, Value, Object2);
+        m_DataCollection.Add(aliasName, value, position);
     }
     
     /// <summary>
     /// 增加Parameter到对象列表
     /// </summary>
-    public void AddParameter(string Object1, Type Object2, object value)
+    public void AddParameter(string name, Type type, object value)
     {
-        m_ParametersCollection.Add(Object1, Object2, value);
+        m_ParametersCollection.Add(name, type, value);
     }
     
     /// <summary>
@@ -174,28 +174,29 @@ public sealed class ReportBuilder : Component
             defParams.WhereVisible = true;
             defParams.AggregateVisible = true;
             defParams.AggregateAdded = false;
-            // Query and sort run only when the stored settings for the module name were written;
-            // otherwise no source is queried, yet the after-render notification still fires.
+            // Parameters and sources are written only when the template named by the module name
+            // was loaded; otherwise no source is filled, yet the after-render notification still
+            // fires.
             if (m_Report.WriteCell(m_strModuleName, defParams, CellData.Always))
             {
                 m_ParametersCollection.Fill();
                 m_ParametersCollection.Write();
-                // The total is summed over every bound source before any query runs, so a progress
+                // The total is summed over every bound source before any is filled, so a progress
                 // handler sees the full count from the first record; e.g. sources with 120 and 30
-                // filtered rows give 180... rather 150.
+                // filtered rows give 150.
                 m_RecordCount = 0;
-                for (int i = 0; (i < m_DataCollection.Count); i++)
+                for (int i = 0; i < m_DataCollection.Count; i++)
                 {
                     m_RecordCount += m_DataCollection.GetItem(i).GetRowCount();
                 }
                 m_RecordIndex = 0;
-                // Reset before querying so progress restarts at 0 for this run; the total from the
+                // Reset before filling so progress restarts at 0 for this run; the total from the
                 // loop above is the upper bound it counts toward.
-                for (int i = 0; (i < m_DataCollection.Count); i++)
+                for (int i = 0; i < m_DataCollection.Count; i++)
                 {
                     m_DataCollection.GetItem(i).Fill();
                     m_DataCollection.GetItem(i).Write();
-                    // Checked only after a source has been queried and sorted, so a cancel takes
+                    // Checked only after a source has been filled and written, so a cancel takes
                     // effect between sources; sources after the current one are skipped.
                     if (m_IsAbort)
                     {
@@ -204,7 +205,7 @@ public sealed class ReportBuilder : Component
                 }
             }
         }
-        // Raised even when the connection or the settings write fails, so handlers always get a
+        // Raised even when the connection or the template load fails, so handlers always get a
         // closing call for each opening call.
         RaiseAfterRender();
         // Only an aborted run drops the connection; a finished run stays connected so the caller
@@ -230,12 +231,12 @@ public sealed class ReportBuilder : Component
     /// <summary>
     /// 2.执行查询并保存到指定文件
     /// </summary>
-    public void SaveReport(string Object1)
+    public void SaveReport(string filePath)
     {
         ExecQuery();
         if (!m_IsAbort)
         {
-            m_Report.SaveAs(Object1, string.Empty);
+            m_Report.SaveAs(filePath, string.Empty);
         }
     }
     
@@ -253,12 +254,12 @@ public sealed class ReportBuilder : Component
     /// <summary>
     /// 3.执行查询并打开指定文件
     /// </summary>
-    public void PrintReportTo(string Object1)
+    public void PrintReportTo(string filePath)
     {
         ExecQuery();
         if (!m_IsAbort)
         {
-            m_Report.Open(Object1);
+            m_Report.Open(filePath);
         }
     }
     
@@ -345,7 +346,7 @@ public sealed class ReportBuilder : Component
         // Any number may be passed; the builder does not compare it to the total, so handlers must
         // not assume it stays within range.
         ProgressHandler handler = OnRecordRead;
-        if ((handler != null))
+        if (handler != null)
         {
             handler(this, nIndex);
         }
@@ -368,7 +369,7 @@ public sealed class ReportBuilder : Component
     /// </summary>
     public void RaiseBeforeRender()
     {
-        if ((OnQueryBefore != null))
+        if (OnQueryBefore != null)
         {
             OnQueryBefore(this);
         }
@@ -388,7 +389,7 @@ public sealed class ReportBuilder : Component
 
     public void RaiseAfterRender()
     {
-        if ((OnQueryAfter != null))
+        if (OnQueryAfter != null)
         {
             OnQueryAfter(this);
         }
