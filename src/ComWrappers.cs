@@ -312,24 +312,24 @@ public class ComWorksheetBase : ComHostBase
     /// lookup passes throwOnError true, so an unregistered class fails here before any cell is
     /// touched.
     /// </summary>
-    public void Create(short type, int op, int formula)
+    public void Create(short sheet, int column, int row)
     {
         object creator = null;
-        object host = null;
-        object condition = null;
+        object rangeAddress = null;
+        object cellAddress = null;
         creator = System.Activator.CreateInstance(System.Type.GetTypeFromProgID(LookupStrings.GetString(626089787), true));
-        host = Host().GetType().InvokeMember(LookupStrings.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
-        condition = creator.GetType().InvokeMember(LookupStrings.GetString(626089731), System.Reflection.BindingFlags.InvokeMethod, null, creator, new object[] { LookupStrings.GetString(626089960) });
-        // Type, operator and formula are all set on the condition before it is handed to the
-        // application object together with the range's member result.
-        condition.GetType().InvokeMember(LookupStrings.GetString(626089935), System.Reflection.BindingFlags.SetProperty, null, condition, new object[] { type });
-        condition.GetType().InvokeMember(LookupStrings.GetString(626089915), System.Reflection.BindingFlags.SetProperty, null, condition, new object[] { op });
-        condition.GetType().InvokeMember(LookupStrings.GetString(626089910), System.Reflection.BindingFlags.SetProperty, null, condition, new object[] { formula });
-        application.GetType().InvokeMember(LookupStrings.GetString(626089888), System.Reflection.BindingFlags.InvokeMethod, null, application, new object[] { condition, host });
+        rangeAddress = Host().GetType().InvokeMember(LookupStrings.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
+        cellAddress = creator.GetType().InvokeMember(LookupStrings.GetString(626089731), System.Reflection.BindingFlags.InvokeMethod, null, creator, new object[] { LookupStrings.GetString(626089960) });
+        // Sheet, column and row are all set on the cell address before it is handed to the
+        // application object together with the range's address.
+        cellAddress.GetType().InvokeMember(LookupStrings.GetString(626089935), System.Reflection.BindingFlags.SetProperty, null, cellAddress, new object[] { sheet });
+        cellAddress.GetType().InvokeMember(LookupStrings.GetString(626089915), System.Reflection.BindingFlags.SetProperty, null, cellAddress, new object[] { column });
+        cellAddress.GetType().InvokeMember(LookupStrings.GetString(626089910), System.Reflection.BindingFlags.SetProperty, null, cellAddress, new object[] { row });
+        application.GetType().InvokeMember(LookupStrings.GetString(626089888), System.Reflection.BindingFlags.InvokeMethod, null, application, new object[] { cellAddress, rangeAddress });
         // Clearing the locals only drops the managed references. The COM wrappers are released
         // when the runtime collects them.
-        condition = null;
-        host = null;
+        cellAddress = null;
+        rangeAddress = null;
         creator = null;
     }
     public object Handle()
@@ -350,15 +350,15 @@ public class ComWorksheetBase : ComHostBase
     }
     public ConditionInfo GetInfo()
     {
-        object condition = Host().GetType().InvokeMember(LookupStrings.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
+        object address = Host().GetType().InvokeMember(LookupStrings.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, Host(), null);
         // Each unboxing cast needs the exact boxed type, so a property that comes back as another
         // numeric type throws InvalidCastException. The values are written into the info field
         // before it is returned.
-        info.Type = (short)condition.GetType().InvokeMember(LookupStrings.GetString(626089935), System.Reflection.BindingFlags.GetProperty, null, condition, null);
-        info.Operator = (int)condition.GetType().InvokeMember(LookupStrings.GetString(626089872), System.Reflection.BindingFlags.GetProperty, null, condition, null);
-        info.Formula1 = (int)condition.GetType().InvokeMember(LookupStrings.GetString(626089858), System.Reflection.BindingFlags.GetProperty, null, condition, null);
-        info.FontStyle = (int)condition.GetType().InvokeMember(LookupStrings.GetString(626089587), System.Reflection.BindingFlags.GetProperty, null, condition, null);
-        info.FontColor = (int)condition.GetType().InvokeMember(LookupStrings.GetString(626089571), System.Reflection.BindingFlags.GetProperty, null, condition, null);
+        info.Sheet = (short)address.GetType().InvokeMember(LookupStrings.GetString(626089935), System.Reflection.BindingFlags.GetProperty, null, address, null);
+        info.StartColumn = (int)address.GetType().InvokeMember(LookupStrings.GetString(626089872), System.Reflection.BindingFlags.GetProperty, null, address, null);
+        info.StartRow = (int)address.GetType().InvokeMember(LookupStrings.GetString(626089858), System.Reflection.BindingFlags.GetProperty, null, address, null);
+        info.EndColumn = (int)address.GetType().InvokeMember(LookupStrings.GetString(626089587), System.Reflection.BindingFlags.GetProperty, null, address, null);
+        info.EndRow = (int)address.GetType().InvokeMember(LookupStrings.GetString(626089571), System.Reflection.BindingFlags.GetProperty, null, address, null);
         return info;
     }
     public int Status()
@@ -434,12 +434,12 @@ public sealed class ComWorkbook
     {
         target = value;
     }
-    public ComRange GetRange(int row, int column)
+    public ComRange GetRange(int column, int row)
     {
         // GetRange, AddWorksheet and TryGetWorksheet each rebind one shared wrapper. Application
         // gets this workbook's target and Handle gets the owning application's target, which
         // Create then relies on.
-        range.Host(target.GetType().InvokeMember(LookupStrings.GetString(626089706), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { row, column }));
+        range.Host(target.GetType().InvokeMember(LookupStrings.GetString(626089706), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { column, row }));
         range.Application(target);
         range.Handle(handle);
         return range;
@@ -451,9 +451,9 @@ public sealed class ComWorkbook
         range.Handle(handle);
         return range;
     }
-    public ComWorksheet AddWorksheet(int first, int second, int third, int fourth)
+    public ComWorksheet AddWorksheet(int startColumn, int startRow, int endColumn, int endRow)
     {
-        worksheet.Host(target.GetType().InvokeMember(LookupStrings.GetString(626089661), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { first, second, third, fourth }));
+        worksheet.Host(target.GetType().InvokeMember(LookupStrings.GetString(626089661), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { startColumn, startRow, endColumn, endRow }));
         worksheet.Application(target);
         worksheet.Handle(handle);
         return worksheet;
@@ -476,17 +476,16 @@ public sealed class ComWorkbook
         }
         return result;
     }
-    public void Insert(int first, int second, int third, int fourth)
+    public void Insert(int startColumn, int startRow, int endColumn, int endRow)
     {
-        object added;
-        object info;
-        // The added object's member result is passed back to the workbook together with the
-        // constant 1.
-        added = target.GetType().InvokeMember(LookupStrings.GetString(626089661), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { first, second, third, fourth });
-        info = added.GetType().InvokeMember(LookupStrings.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, added, null);
-        target.GetType().InvokeMember(LookupStrings.GetString(626089624), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { info, 1 });
-        added = null;
-        info = null;
+        object cellRange;
+        object address;
+        // The range's address is passed back to the workbook together with the constant 1.
+        cellRange = target.GetType().InvokeMember(LookupStrings.GetString(626089661), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { startColumn, startRow, endColumn, endRow });
+        address = cellRange.GetType().InvokeMember(LookupStrings.GetString(626089757), System.Reflection.BindingFlags.InvokeMethod, null, cellRange, null);
+        target.GetType().InvokeMember(LookupStrings.GetString(626089624), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { address, 1 });
+        cellRange = null;
+        address = null;
     }
     public string Name()
     {
@@ -517,9 +516,9 @@ public sealed class ComWorkbook
         pages.Target(target);
         return pages;
     }
-    public ComRange GetRangeByIndex(int row, int column)
+    public ComRange GetRangeByIndex(int column, int row)
     {
-        return GetRange(row, column);
+        return GetRange(column, row);
     }
 }
 
@@ -740,15 +739,16 @@ public sealed class ComApplication
 }
 
 /// <summary>
-/// Filled by ComWorksheetBase.GetInfo.
+/// The sheet index and the first and last column and row of a cell range, filled by
+/// ComWorksheetBase.GetInfo.
 /// </summary>
 public struct ConditionInfo
 {
-    public short Type;
-    public int Operator;
-    public int Formula1;
-    public int FontStyle;
-    public int FontColor;
+    public short Sheet;
+    public int StartColumn;
+    public int StartRow;
+    public int EndColumn;
+    public int EndRow;
 }
 
 /// <summary>

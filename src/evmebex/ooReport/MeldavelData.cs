@@ -103,11 +103,11 @@ namespace evmebex.ooReport
                  {
                      DataCellItem dataCellItem1 = new DataCellItem();
                      ConditionInfo adrItem = gsoCell1.GetInfo();
-                     dataCellItem1.SetColumn(adrItem.Operator);
-                     dataCellItem1.SetRow(adrItem.Formula1);
+                     dataCellItem1.SetColumn(adrItem.StartColumn);
+                     dataCellItem1.SetRow(adrItem.StartRow);
                      dataCellItem1.SetFormula(s);
                      dataCellItem1.SetFieldName(s.Substring(s.IndexOf('_') + 1).TrimEnd('>'));
-                     dataCellItem1.SetIndexSheet(adrItem.Type);
+                     dataCellItem1.SetIndexSheet(adrItem.Sheet);
                      _dataCellsCollection.Add(dataCellItem1);
                  }
              });
@@ -148,10 +148,10 @@ namespace evmebex.ooReport
              ComWorksheet gsoRange1 = new ComWorksheet();
              if (_calc.GetHolder().TryFind(_rangeName, ref _indexSheet, ref gsoRange1))
              {
-                 int indexY  = gsoRange1.GetInfo().Formula1;
-                 int indexY2 = gsoRange1.GetInfo().FontColor;
-                 int indexX  = gsoRange1.GetInfo().Operator;
-                 int indexX2 = gsoRange1.GetInfo().FontStyle;
+                 int indexY  = gsoRange1.GetInfo().StartRow;
+                 int indexY2 = gsoRange1.GetInfo().EndRow;
+                 int indexX  = gsoRange1.GetInfo().StartColumn;
+                 int indexX2 = gsoRange1.GetInfo().EndColumn;
 
                  _rangeLevels = indexY2 - indexY + 1; //кількість рядків з даними
 
@@ -591,10 +591,10 @@ namespace evmebex.ooReport
 
             ComWorkbook sheet = _calc.GetHolder().GetWorkbook(_indexSheet);
             ComWorksheet range = _calc.GetHolder().GetWorkbook(_indexSheet).TryGetWorksheet(_rangeName);
-            int startRow = range.GetInfo().Formula1;
-            int endRow = range.GetInfo().FontColor;
-            int startColumn = range.GetInfo().Operator;
-            int endColumn = range.GetInfo().FontStyle;
+            int startRow = range.GetInfo().StartRow;
+            int endRow = range.GetInfo().EndRow;
+            int startColumn = range.GetInfo().StartColumn;
+            int endColumn = range.GetInfo().EndColumn;
 
             sheet.GetPages().SetItem(endRow, (GetRowCount() - 1) * (endRow - startRow));
 
@@ -676,10 +676,10 @@ namespace evmebex.ooReport
                 if (wd.GetRangeBasement() && wd.GetFormula() == "<ONC>")
                 {
                     range = _calc.GetHolder().GetWorkbook(_indexSheet).TryGetWorksheet(_rangeName);
-                    startRow = range.GetInfo().Formula1;
-                    endRow = range.GetInfo().FontColor;
-                    startColumn = range.GetInfo().Operator;
-                    endColumn = range.GetInfo().FontStyle;
+                    startRow = range.GetInfo().StartRow;
+                    endRow = range.GetInfo().EndRow;
+                    startColumn = range.GetInfo().StartColumn;
+                    endColumn = range.GetInfo().EndColumn;
                     InsertGroupRows(_indexSheet, startColumn, startRow, endColumn, endRow, wd.GetColumn());
                     grouped = true;
                 }
@@ -688,10 +688,10 @@ namespace evmebex.ooReport
             if (grouped)
             {
                 range = _calc.GetHolder().GetWorkbook(_indexSheet).TryGetWorksheet(_rangeName);
-                startRow = range.GetInfo().Formula1;
-                endRow = range.GetInfo().FontColor;
-                startColumn = range.GetInfo().Operator;
-                endColumn = range.GetInfo().FontStyle;
+                startRow = range.GetInfo().StartRow;
+                endRow = range.GetInfo().EndRow;
+                startColumn = range.GetInfo().StartColumn;
+                endColumn = range.GetInfo().EndColumn;
 
                 WriteTotals(sheet, startRow, endRow, endRow - 1);
 
@@ -705,10 +705,10 @@ namespace evmebex.ooReport
             else
             {
                 _calc.GetHolder().TryFind(_rangeName, ref _indexSheet, ref range);
-                startRow = range.GetInfo().Formula1;
-                endRow = range.GetInfo().FontColor;
-                startColumn = range.GetInfo().Operator;
-                endColumn = range.GetInfo().FontStyle;
+                startRow = range.GetInfo().StartRow;
+                endRow = range.GetInfo().EndRow;
+                startColumn = range.GetInfo().StartColumn;
+                endColumn = range.GetInfo().EndColumn;
 
                 WriteTotals(sheet, startRow, endRow, endRow);
             }

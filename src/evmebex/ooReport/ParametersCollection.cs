@@ -41,10 +41,10 @@ namespace evmebex.ooReport
                     {
                         DataCellItem dataCellItem1 = new DataCellItem();
                         ConditionInfo adrItem = cell.GetInfo();
-                        dataCellItem1.SetColumn(adrItem.Operator);
-                        dataCellItem1.SetRow(adrItem.Formula1);
+                        dataCellItem1.SetColumn(adrItem.StartColumn);
+                        dataCellItem1.SetRow(adrItem.StartRow);
                         dataCellItem1.SetFieldName(parameter.ColumnName);
-                        dataCellItem1.SetIndexSheet(adrItem.Type);
+                        dataCellItem1.SetIndexSheet(adrItem.Sheet);
                         _dataCellsCollection.Add(dataCellItem1);
                     }
                 }
