@@ -96,19 +96,19 @@ namespace evmebex.ooReport
          //Collects the cells with the alias from all sheets (DataSet without range)
          public void LoadAliasCells()
          {
-             ForEachTextCell(_calc, delegate(ComRange gsoCell1)
+             ForEachTextCell(_calc, delegate(ComRange cell)
              {
-                 string s = gsoCell1.Formula().ToLower();
-                 if (s.IndexOf("<" + _aliasName.ToLower()) != -1)
+                 string formula = cell.Formula().ToLower();
+                 if (formula.IndexOf("<" + _aliasName.ToLower()) != -1)
                  {
-                     DataCellItem dataCellItem1 = new DataCellItem();
-                     ConditionInfo adrItem = gsoCell1.GetInfo();
-                     dataCellItem1.SetColumn(adrItem.StartColumn);
-                     dataCellItem1.SetRow(adrItem.StartRow);
-                     dataCellItem1.SetFormula(s);
-                     dataCellItem1.SetFieldName(s.Substring(s.IndexOf('_') + 1).TrimEnd('>'));
-                     dataCellItem1.SetIndexSheet(adrItem.Sheet);
-                     _dataCellsCollection.Add(dataCellItem1);
+                     DataCellItem dataCell = new DataCellItem();
+                     ConditionInfo address = cell.GetInfo();
+                     dataCell.SetColumn(address.StartColumn);
+                     dataCell.SetRow(address.StartRow);
+                     dataCell.SetFormula(formula);
+                     dataCell.SetFieldName(formula.Substring(formula.IndexOf('_') + 1).TrimEnd('>'));
+                     dataCell.SetIndexSheet(address.Sheet);
+                     _dataCellsCollection.Add(dataCell);
                  }
              });
          }
@@ -120,23 +120,23 @@ namespace evmebex.ooReport
              object sheetObject = null;
              object contentCells = null;
              object cells = null;
-             object cellsEnu = null;
-             object cellAll = null;
-             ComRange gsoCell1 = new ComRange();
+             object cellEnumeration = null;
+             object nextCell = null;
+             ComRange cell = new ComRange();
 
              for (short si = 0; si < calc.GetHolder().Count(); si++)
              {
                  sheetObject = calc.GetHolder().GetWorkbook(si).Target();
                  contentCells = sheetObject.GetType().InvokeMember(StringTable.GetString(1283709118), BindingFlags.InvokeMethod, null, sheetObject, new object[] { 16 });
                  cells = contentCells.GetType().InvokeMember(StringTable.GetString(1283709142), BindingFlags.InvokeMethod, null, contentCells, null);
-                 cellsEnu = cells.GetType().InvokeMember("createEnumeration", BindingFlags.InvokeMethod, null, cells, null);
-                 while ((bool)cellsEnu.GetType().InvokeMember("hasMoreElements", BindingFlags.InvokeMethod, null, cellsEnu, null))
+                 cellEnumeration = cells.GetType().InvokeMember("createEnumeration", BindingFlags.InvokeMethod, null, cells, null);
+                 while ((bool)cellEnumeration.GetType().InvokeMember("hasMoreElements", BindingFlags.InvokeMethod, null, cellEnumeration, null))
                  {
-                     cellAll = cellsEnu.GetType().InvokeMember("nextElement", BindingFlags.InvokeMethod, null, cellsEnu, null);
-                     gsoCell1.Host(cellAll);
-                     gsoCell1.Application(sheetObject);
-                     gsoCell1.Handle(calc.GetHolder().GetWorkbook(si).Handle());
-                     found(gsoCell1);
+                     nextCell = cellEnumeration.GetType().InvokeMember("nextElement", BindingFlags.InvokeMethod, null, cellEnumeration, null);
+                     cell.Host(nextCell);
+                     cell.Application(sheetObject);
+                     cell.Handle(calc.GetHolder().GetWorkbook(si).Handle());
+                     found(cell);
                  }
              }
          }
@@ -145,13 +145,13 @@ namespace evmebex.ooReport
          //Collects the cells of the named range (DataSet with range)
          public void LoadRangeCells()
          {
-             ComWorksheet gsoRange1 = new ComWorksheet();
-             if (_calc.GetHolder().TryFind(_rangeName, ref _indexSheet, ref gsoRange1))
+             ComWorksheet range = null;
+             if (_calc.GetHolder().TryFind(_rangeName, ref _indexSheet, ref range))
              {
-                 int indexY  = gsoRange1.GetInfo().StartRow;
-                 int indexY2 = gsoRange1.GetInfo().EndRow;
-                 int indexX  = gsoRange1.GetInfo().StartColumn;
-                 int indexX2 = gsoRange1.GetInfo().EndColumn;
+                 int indexY  = range.GetInfo().StartRow;
+                 int indexY2 = range.GetInfo().EndRow;
+                 int indexX  = range.GetInfo().StartColumn;
+                 int indexX2 = range.GetInfo().EndColumn;
 
                  _rangeLevels = indexY2 - indexY + 1; //кількість рядків з даними
 
@@ -164,45 +164,45 @@ namespace evmebex.ooReport
                          {
                              if (cell.Text() != string.Empty || cell.Formula() != string.Empty)
                              {
-                                 DataCellItem dataCellItem1 = new DataCellItem();
-                                 dataCellItem1.SetRow(iy);
-                                 dataCellItem1.SetColumn(ix);
-                                 dataCellItem1.SetFormat(cell.Status());
-                                 string s1 = string.Empty;
-                                 string sV = cell.Text();
-                                 string sF = string.Empty;
+                                 DataCellItem dataCell = new DataCellItem();
+                                 dataCell.SetRow(iy);
+                                 dataCell.SetColumn(ix);
+                                 dataCell.SetFormat(cell.Status());
+                                 string fieldName = string.Empty;
+                                 string text = cell.Text();
+                                 string formula = string.Empty;
                                  if (cell.Formula().ToUpper().IndexOf("<" + _aliasName.ToUpper()) != -1)
                                  {
-                                     s1 = cell.Formula().Substring(cell.Formula().IndexOf('_') + 1).TrimEnd('>');
-                                     sV = string.Empty;
-                                     sF = cell.Formula();
+                                     fieldName = cell.Formula().Substring(cell.Formula().IndexOf('_') + 1).TrimEnd('>');
+                                     text = string.Empty;
+                                     formula = cell.Formula();
                                  }
                                  else if (cell.Formula().IndexOf("<") != -1)
                                  {
-                                     s1 = string.Empty;
-                                     sV = string.Empty;
-                                     sF = cell.Formula();
+                                     fieldName = string.Empty;
+                                     text = string.Empty;
+                                     formula = cell.Formula();
                                  }
                                  else if (IsRangeMarker(cell.Text().ToUpper()))
                                  {
-                                     s1 = string.Empty;
-                                     sV = string.Empty;
-                                     sF = cell.Text().ToUpper();
+                                     fieldName = string.Empty;
+                                     text = string.Empty;
+                                     formula = cell.Text().ToUpper();
                                  }
 
-                                 dataCellItem1.SetText(sV);
-                                 dataCellItem1.SetFormula(sF);
-                                 dataCellItem1.SetFieldName(s1);
-                                 dataCellItem1.SetRangeLevel(indexY2 - indexY + 1);
+                                 dataCell.SetText(text);
+                                 dataCell.SetFormula(formula);
+                                 dataCell.SetFieldName(fieldName);
+                                 dataCell.SetRangeLevel(indexY2 - indexY + 1);
                                  if (iy == indexY2)
                                  {
-                                     dataCellItem1.SetRangeBasement(true);
+                                     dataCell.SetRangeBasement(true);
                                  }
                                  else
                                  {
-                                     dataCellItem1.SetRangeBasement(false);
+                                     dataCell.SetRangeBasement(false);
                                  }
-                                 _dataCellsCollection.Add(dataCellItem1);
+                                 _dataCellsCollection.Add(dataCell);
                              }
                          }
                      }
@@ -233,12 +233,12 @@ namespace evmebex.ooReport
              }
          }
 
-       private  bool HasColumn(string s)
-         //cjhecking column s for DataSet, DataTable, DataView
+       private  bool HasColumn(string fieldName)
+         //checking column fieldName for DataSet, DataTable, DataView
          {
-             if ((_dataSet != null) && _dataSet.Tables[0].Columns[s] != null) return true;
-             if ((_dataTable != null) && _dataTable.Columns[s] != null) return true;
-             if ((_dataView != null) && _dataView.Table.Columns[s] != null) return true;
+             if ((_dataSet != null) && _dataSet.Tables[0].Columns[fieldName] != null) return true;
+             if ((_dataTable != null) && _dataTable.Columns[fieldName] != null) return true;
+             if ((_dataView != null) && _dataView.Table.Columns[fieldName] != null) return true;
 
              return false;
          }
@@ -252,11 +252,11 @@ namespace evmebex.ooReport
             
         }
 
-        Type GetColumnType (string s)
+        Type GetColumnType (string fieldName)
         {
-            if (_dataSet != null) return _dataSet.Tables [0].Columns [s].DataType;
-           	if (_dataTable!=null) return _dataTable.Columns [s].DataType;
-            if (_dataView != null) return _dataView.Table.Columns[s].DataType;
+            if (_dataSet != null) return _dataSet.Tables [0].Columns [fieldName].DataType;
+           	if (_dataTable!=null) return _dataTable.Columns [fieldName].DataType;
+            if (_dataView != null) return _dataView.Table.Columns[fieldName].DataType;
             
             return null;
         }
@@ -297,231 +297,215 @@ namespace evmebex.ooReport
         }
 
 
-        private void SetGroupFormulas (short indSheet, int start_in_row, int startX, int finishX, int finishY, int indexOffset)
+        private void SetGroupFormulas (short indexSheet, int startColumn, int startRow, int endColumn, int endRow, int totalRow)
         /*
          * It is used to create formulas in ranges like <sum>, <avg>, <max>, <count> 
          * */
         {
-             ComWorkbook gsoSheet1 = null;
-             DataCellItem wd = null;
-             gsoSheet1 = _calc.GetHolder().GetWorkbook(indSheet);
+             ComWorkbook sheet = _calc.GetHolder().GetWorkbook(indexSheet);
+             DataCellItem dataCell = null;
 
              for (int i = 0; i < _dataCellsCollection.Count; i++)
              {
-                 wd = _dataCellsCollection.GetItem(i);
-                 if (wd.GetRangeBasement())  //step 2 - is it for setting Formula - subtotal at last level and at level
+                 dataCell = _dataCellsCollection.GetItem(i);
+                 if (dataCell.GetRangeBasement())  //the cells of the last level take the subtotal formulas
                  {
-                     ComRange  gsoCell2;
-                     ComRange k2, k3, k4, k5, k6, k7, k8, k9, k10, k11, k12;
-                    
-                     if (wd.GetFormula() == "<SUM>")
+                     if (dataCell.GetFormula() == "<SUM>")
                      {
-                         gsoCell2 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = gsoCell2;
-                         string[] nnxz35 = new string[7];
-                         nnxz35[0] = "=SUM(";
-                         nnxz35[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz35[2] = (startX + 1).ToString();
-                         nnxz35[3] = ":";
-                         nnxz35[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz35[5] = (finishY + 1).ToString();
-                         nnxz35[6] = ")";
-                         nn.Formula(string.Concat(nnxz35));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=SUM(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == "<AVG>")
+                     else if (dataCell.GetFormula() == "<AVG>")
                      {
-                         k2 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = k2;
-                         string[] nnxz36 = new string[7];
-                         nnxz36[0] = "=AVERAGE(";
-                         nnxz36[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz36[2] = (startX + 1).ToString();
-                         nnxz36[3] = ":";
-                         nnxz36[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz36[5] = (finishY + 1).ToString();
-                         nnxz36[6] = ")";
-                         nn.Formula(string.Concat(nnxz36));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=AVERAGE(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == "<MAX>")
+                     else if (dataCell.GetFormula() == "<MAX>")
                      {
-                         k3 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = k3;
-                         string[] nnxz37 = new string[7];
-                         nnxz37[0] = "=MAX(";
-                         nnxz37[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz37[2] = (startX + 1).ToString();
-                         nnxz37[3] = ":";
-                         nnxz37[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz37[5] = (finishY + 1).ToString();
-                         nnxz37[6] = ")";
-                         nn.Formula(string.Concat(nnxz37));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=MAX(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == "<MIN>")
+                     else if (dataCell.GetFormula() == "<MIN>")
                      {
-                         k4 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = k4;
-                         string[] nnxz38 = new string[7];
-                         nnxz38[0] = "=MIN(";
-                         nnxz38[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz38[2] = (startX + 1).ToString();
-                         nnxz38[3] = ":";
-                         nnxz38[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz38[5] = (finishY + 1).ToString();
-                         nnxz38[6] = ")";
-                         nn.Formula(string.Concat(nnxz38));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=MIN(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == "<COUNT>")
+                     else if (dataCell.GetFormula() == "<COUNT>")
                      {
-                         k5 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = k5;
-                         string[] nnxz39 = new string[7];
-                         nnxz39[0] = "=COUNT(";
-                         nnxz39[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz39[2] = (startX + 1).ToString();
-                         nnxz39[3] = ":";
-                         nnxz39[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz39[5] = (finishY + 1).ToString();
-                         nnxz39[6] = ")";
-                         nn.Formula(string.Concat(nnxz39));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=COUNT(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == "<START_SUM>")
+                     else if (dataCell.GetFormula() == "<START_SUM>")
                      {
-                         k6 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = k6;
-                         string[] nnxz40 = new string[7];
-                         nnxz40[0] = "=SUM(";
-                         nnxz40[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz40[2] = (startX + 1).ToString();
-                         nnxz40[3] = ":";
-                         nnxz40[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz40[5] = (finishY + 1).ToString();
-                         nnxz40[6] = ")";
-                         nn.Formula(string.Concat(nnxz40));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=SUM(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == "<START_AVG>")
+                     else if (dataCell.GetFormula() == "<START_AVG>")
                      {
-                         k7 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = k7;
-                         string[] nnxz41 = new string[7];
-                         nnxz41[0] = "=AVERAGE(";
-                         nnxz41[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz41[2] = (startX + 1).ToString();
-                         nnxz41[3] = ":";
-                         nnxz41[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz41[5] = (finishY + 1).ToString();
-                         nnxz41[6] = ")";
-                         nn.Formula(string.Concat(nnxz41));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=AVERAGE(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == "<START_MAX>")
+                     else if (dataCell.GetFormula() == "<START_MAX>")
                      {
-                         k8 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = k8;
-                         string[] nnxz42 = new string[7];
-                         nnxz42[0] = "=MAX(";
-                         nnxz42[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz42[2] = (startX + 1).ToString();
-                         nnxz42[3] = ":";
-                         nnxz42[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz42[5] = (finishY + 1).ToString();
-                         nnxz42[6] = ")";
-                         nn.Formula(string.Concat(nnxz42));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=MAX(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == "<START_MIN>")
+                     else if (dataCell.GetFormula() == "<START_MIN>")
                      {
-                         k9 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = k9;
-                         string[] nnxz43 = new string[7];
-                         nnxz43[0] = "=MIN(";
-                         nnxz43[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz43[2] = (startX + 1).ToString();
-                         nnxz43[3] = ":";
-                         nnxz43[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz43[5] = (finishY + 1).ToString();
-                         nnxz43[6] = ")";
-                         nn.Formula(string.Concat(nnxz43));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=MIN(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == "<START_COUNT>")
+                     else if (dataCell.GetFormula() == "<START_COUNT>")
                      {
-                         k10 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = k10;
-                         string[] nnxz44 = new string[7];
-                         nnxz44[0] = "=COUNT(";
-                         nnxz44[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz44[2] = (startX + 1).ToString();
-                         nnxz44[3] = ":";
-                         nnxz44[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz44[5] = (finishY + 1).ToString();
-                         nnxz44[6] = ")";
-                         nn.Formula(string.Concat(nnxz44));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=COUNT(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == "<FORMULA>")
+                     else if (dataCell.GetFormula() == "<FORMULA>")
                      {
-                         k11 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         ComRange nn = k11;
-                         string[] nnxz45 = new string[7];
-                         nnxz45[0] = "=(";
-                         nnxz45[1] = GetColumnLetter(wd.GetColumn());
-                         nnxz45[2] = (startX + 1).ToString();
-                         nnxz45[3] = ":";
-                         nnxz45[4] = GetColumnLetter(wd.GetColumn());
-                         nnxz45[5] = (finishY + 1).ToString();
-                         nnxz45[6] = ")";
-                         nn.Formula(string.Concat(nnxz45));
+                         ComRange cell = sheet.GetRange(dataCell.GetColumn(), totalRow);
+                         string[] parts = new string[7];
+                         parts[0] = "=(";
+                         parts[1] = GetColumnLetter(dataCell.GetColumn());
+                         parts[2] = (startRow + 1).ToString();
+                         parts[3] = ":";
+                         parts[4] = GetColumnLetter(dataCell.GetColumn());
+                         parts[5] = (endRow + 1).ToString();
+                         parts[6] = ")";
+                         cell.Formula(string.Concat(parts));
                      }
-                     else if (wd.GetFormula() == StringTable.GetString(1283708969) || wd.GetFormula() == StringTable.GetString(1283708980))
+                     else if (dataCell.GetFormula() == StringTable.GetString(1283708969) || dataCell.GetFormula() == StringTable.GetString(1283708980))
                      {
-                         k12 = gsoSheet1.GetRange(wd.GetColumn(), indexOffset);
-                         k12.Formula(string.Empty);
+                         sheet.GetRange(dataCell.GetColumn(), totalRow).Formula(string.Empty);
                      }
                  }
              }
          }
 
 
-         private void InsertGroupRows (short indSheet, int start_in_row, int startX, int finishX, int finishY, int indexGroup)
+         private void InsertGroupRows (short indexSheet, int startColumn, int startRow, int endColumn, int endRow, int groupColumn)
          {
-             ComWorkbook gsoSheet1 = null;
-             ComWorksheet gsoRange1 = null;
+             ComWorkbook sheet = null;
+             ComWorksheet range = null;
 
-             string gName = string.Empty;
-             int indY = 0, indYend = 0, count = 0;
+             string groupName = string.Empty;
+             int row = 0, groupStartRow = 0, count = 0;
 
-             gsoSheet1 = _calc.GetHolder().GetWorkbook(indSheet);
-             gName = gsoSheet1.GetRange(indexGroup, startX).Text ();
+             sheet = _calc.GetHolder().GetWorkbook(indexSheet);
+             groupName = sheet.GetRange(groupColumn, startRow).Text ();
 
-             indY = startX;
-             indYend = startX;
+             row = startRow;
+             groupStartRow = startRow;
              count = 0;
-             for (; indY <= finishY + count; indY++)
+             for (; row <= endRow + count; row++)
              {               
                  
-                 if (gName != gsoSheet1.GetRange(indexGroup, indY).Text())
+                 if (groupName != sheet.GetRange(groupColumn, row).Text())
                  {                 
-                     gsoSheet1.GetPages().SetItem (indY, 1);
+                     sheet.GetPages().SetItem (row, 1);
                      count = count + 1;
                      //новий рядок з розрахунками - <onc> для групи
-                     gsoRange1 = gsoSheet1.AddWorksheet(start_in_row, finishY + count, finishX, finishY + count);
-                     gsoRange1.Create(indSheet, start_in_row, indY);
-                     gsoSheet1.GetRange(0, indY).Value ("x");
-                     gsoSheet1.Insert(start_in_row, indYend, finishX, indY - 1);
+                     range = sheet.AddWorksheet(startColumn, endRow + count, endColumn, endRow + count);
+                     range.Create(indexSheet, startColumn, row);
+                     sheet.GetRange(0, row).Value ("x");
+                     sheet.Insert(startColumn, groupStartRow, endColumn, row - 1);
                      
-                     string ss = gsoSheet1.GetRange(indexGroup, indY-1).Text () +" Group" ;
-                     gsoSheet1.GetRange(indexGroup, indY).Value (ss);
+                     string groupTitle = sheet.GetRange(groupColumn, row-1).Text () +" Group" ;
+                     sheet.GetRange(groupColumn, row).Value (groupTitle);
 
-                     SetGroupFormulas(indSheet, start_in_row, indYend, finishX, indY-1, indY );
+                     SetGroupFormulas(indexSheet, startColumn, groupStartRow, endColumn, row-1, row );
                      
 
                      //очищаємо всі <onc> в групі
-                     for (int i = start_in_row; i <= finishX; i++)
+                     for (int i = startColumn; i <= endColumn; i++)
                      {
-                         if (gsoSheet1.GetRange(i, indY).Formula().ToUpper() == "<ONC>") { gsoSheet1.GetRange(i, indY).Value (""); }
+                         if (sheet.GetRange(i, row).Formula().ToUpper() == "<ONC>") { sheet.GetRange(i, row).Value (""); }
                      }
 
-                     for (; gsoSheet1.GetRange(0, indY).Text() == "x"; indY++)
+                     for (; sheet.GetRange(0, row).Text() == "x"; row++)
                      {
                      }
-                     gName = gsoSheet1.GetRange(indexGroup, indY).Text();
-                     indYend = indY;
+                     groupName = sheet.GetRange(groupColumn, row).Text();
+                     groupStartRow = row;
                  }                 
              }
          }
@@ -560,23 +544,23 @@ namespace evmebex.ooReport
 
             for (int i = 0; i < _dataCellsCollection.Count; i++)
             {
-                DataCellItem wd = _dataCellsCollection.GetItem(i);
-                if (!wd.GetRangeBasement())
+                DataCellItem dataCell = _dataCellsCollection.GetItem(i);
+                if (!dataCell.GetRangeBasement())
                 {
                     continue;
                 }
 
-                string formula = wd.GetFormula();
+                string formula = dataCell.GetFormula();
                 string prefix = GetFormulaPrefix(formula);
                 if (formula == "<ONC>" || formula == groupMarker1 || formula == groupMarker2)
                 {
-                    sheet.GetRangeByIndex(wd.GetColumn(), totalRow).Formula(string.Empty);
-                    sheet.GetRangeByIndex(wd.GetColumn(), totalRow).Value(string.Empty);
+                    sheet.GetRangeByIndex(dataCell.GetColumn(), totalRow).Formula(string.Empty);
+                    sheet.GetRangeByIndex(dataCell.GetColumn(), totalRow).Value(string.Empty);
                 }
                 else if (prefix != null)
                 {
-                    string letter = GetColumnLetter(wd.GetColumn());
-                    sheet.GetRangeByIndex(wd.GetColumn(), totalRow).Formula(prefix + letter + (startRow + 1).ToString() + ":" + letter + lastRow.ToString() + ")");
+                    string letter = GetColumnLetter(dataCell.GetColumn());
+                    sheet.GetRangeByIndex(dataCell.GetColumn(), totalRow).Formula(prefix + letter + (startRow + 1).ToString() + ":" + letter + lastRow.ToString() + ")");
                 }
             }
         }
@@ -584,7 +568,7 @@ namespace evmebex.ooReport
 
         private void WriteRangeData()
         {
-            DataCellItem wd = null;
+            DataCellItem dataCell = null;
             ComRange cell = null;
             DataRow dr = null;
             float progress = 0;
@@ -609,14 +593,14 @@ namespace evmebex.ooReport
 
                 for (int i = 0; i < _dataCellsCollection.Count; i++)
                 {
-                    wd = _dataCellsCollection.GetItem(i);
-                    if (!wd.GetRangeBasement())
+                    dataCell = _dataCellsCollection.GetItem(i);
+                    if (!dataCell.GetRangeBasement())
                     {
-                        cell = sheet.GetRange(wd.GetColumn(), wd.GetRow() + offset);
-                        if (wd.GetFieldName() != string.Empty && HasColumn(wd.GetFieldName()))
+                        cell = sheet.GetRange(dataCell.GetColumn(), dataCell.GetRow() + offset);
+                        if (dataCell.GetFieldName() != string.Empty && HasColumn(dataCell.GetFieldName()))
                         {
                             dr = GetDataRow(rowIndex);
-                            WriteValue(cell, dr, wd.GetFieldName());
+                            WriteValue(cell, dr, dataCell.GetFieldName());
                         }
                     }
                 }
@@ -641,23 +625,23 @@ namespace evmebex.ooReport
 
             for (int i = 0; i < _dataCellsCollection.Count; i++)
             {
-                wd = _dataCellsCollection.GetItem(i);
-                string formula = wd.GetFormula();
-                if (wd.GetRangeBasement() && (formula == "<ONC>" || formula == groupMarker1 || formula == groupMarker2))
+                dataCell = _dataCellsCollection.GetItem(i);
+                string formula = dataCell.GetFormula();
+                if (dataCell.GetRangeBasement() && (formula == "<ONC>" || formula == groupMarker1 || formula == groupMarker2))
                 {
                     if (groupColumn1 == 0)
                     {
-                        groupColumn1 = wd.GetColumn();
+                        groupColumn1 = dataCell.GetColumn();
                         if (formula == groupMarker2) groupFlag1 = false;
                     }
                     else if (groupColumn2 == 0)
                     {
-                        groupColumn2 = wd.GetColumn();
+                        groupColumn2 = dataCell.GetColumn();
                         if (formula == groupMarker2) groupFlag2 = false;
                     }
                     else if (groupColumn3 == 0)
                     {
-                        groupColumn3 = wd.GetColumn();
+                        groupColumn3 = dataCell.GetColumn();
                         if (formula == groupMarker2) groupFlag3 = false;
                     }
                 }
@@ -672,15 +656,15 @@ namespace evmebex.ooReport
             bool grouped = false;
             for (int i = 0; i < _dataCellsCollection.Count; i++)
             {
-                wd = _dataCellsCollection.GetItem(i);
-                if (wd.GetRangeBasement() && wd.GetFormula() == "<ONC>")
+                dataCell = _dataCellsCollection.GetItem(i);
+                if (dataCell.GetRangeBasement() && dataCell.GetFormula() == "<ONC>")
                 {
                     range = _calc.GetHolder().GetWorkbook(_indexSheet).TryGetWorksheet(_rangeName);
                     startRow = range.GetInfo().StartRow;
                     endRow = range.GetInfo().EndRow;
                     startColumn = range.GetInfo().StartColumn;
                     endColumn = range.GetInfo().EndColumn;
-                    InsertGroupRows(_indexSheet, startColumn, startRow, endColumn, endRow, wd.GetColumn());
+                    InsertGroupRows(_indexSheet, startColumn, startRow, endColumn, endRow, dataCell.GetColumn());
                     grouped = true;
                 }
             }
@@ -717,53 +701,53 @@ namespace evmebex.ooReport
 
         private void WriteSingleRow()
         {
-            short gsoIndexSheet = 0;
+            short indexSheet = 0;
             
-	        DataCellItem wd = null;
-            ComRange gsoCell2 = null;
+	        DataCellItem dataCell = null;
+            ComRange cell = null;
             System.Data.DataRow dr = null;
 
-            float XXX = 0;
+            float progress = 0;
             
             for (int i = 0; i < _dataCellsCollection.Count; i++)
             {
-                wd = _dataCellsCollection.GetItem(i);
-                gsoIndexSheet = wd.GetIndexSheet();
+                dataCell = _dataCellsCollection.GetItem(i);
+                indexSheet = dataCell.GetIndexSheet();
                 
-                int iwd = wd.GetColumn();
-                int ivd = wd.GetRow();
-                string skd = wd.GetFieldName();
-                if (skd != "" && HasColumn(skd))
+                int column = dataCell.GetColumn();
+                int row = dataCell.GetRow();
+                string fieldName = dataCell.GetFieldName();
+                if (fieldName != "" && HasColumn(fieldName))
                 {
                     dr = GetDataRow(_position);
-                    gsoCell2 = _calc.GetHolder().GetWorkbook(gsoIndexSheet).GetRange(iwd, ivd);
-                    if (dr.IsNull(wd.GetFieldName()))
+                    cell = _calc.GetHolder().GetWorkbook(indexSheet).GetRange(column, row);
+                    if (dr.IsNull(dataCell.GetFieldName()))
                     {
-                        gsoCell2.Value(string.Empty);
+                        cell.Value(string.Empty);
                         continue;
                     }
-                    if (GetColumnType(wd.GetFieldName()) == System.Type.GetType("System.Decimal"))
+                    if (GetColumnType(dataCell.GetFieldName()) == System.Type.GetType("System.Decimal"))
                     {
-                        gsoCell2.Value((decimal)dr[wd.GetFieldName()]);
+                        cell.Value((decimal)dr[dataCell.GetFieldName()]);
                     }
-                    else if (GetColumnType(wd.GetFieldName()) == System.Type.GetType("System.Int32"))
+                    else if (GetColumnType(dataCell.GetFieldName()) == System.Type.GetType("System.Int32"))
                     {
-                        gsoCell2.Value((decimal)((System.Int32)dr[wd.GetFieldName()]));
+                        cell.Value((decimal)((System.Int32)dr[dataCell.GetFieldName()]));
                     }
-                    else if (GetColumnType(wd.GetFieldName()) == System.Type.GetType("System.DateTime"))
+                    else if (GetColumnType(dataCell.GetFieldName()) == System.Type.GetType("System.DateTime"))
                     {
-                        gsoCell2.Value((DateTime)dr[wd.GetFieldName()]);
+                        cell.Value((DateTime)dr[dataCell.GetFieldName()]);
                     }
-                    else if (GetColumnType(wd.GetFieldName()) == System.Type.GetType("System.String"))                                          
+                    else if (GetColumnType(dataCell.GetFieldName()) == System.Type.GetType("System.String"))                                          
                     {
-                        gsoCell2.Value(dr[wd.GetFieldName()].ToString ());
+                        cell.Value(dr[dataCell.GetFieldName()].ToString ());
                     }
                     
                 }
             }
             _report.SetProcessedCount ( _report.GetProcessedCount () + 1 );
-            XXX = ((float)(_report.GetProcessedCount())) / ((float)(_report.GetTotalCount())) * 100;
-            _report.RaiseProgress ((int)XXX);
+            progress = ((float)(_report.GetProcessedCount())) / ((float)(_report.GetTotalCount())) * 100;
+            _report.RaiseProgress ((int)progress);
         }
         /// <summary>
          /// Writes the data into the document
@@ -783,7 +767,7 @@ namespace evmebex.ooReport
 
 
         /// <summary>
-       /// Assign "stop" for formering report
+       /// Assign "stop" for forming report
         /// </summary>
         public void Stop()
         {

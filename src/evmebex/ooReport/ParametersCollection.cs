@@ -34,18 +34,18 @@ namespace evmebex.ooReport
             _dataCellsCollection.Clear();
             MeldavelData.ForEachTextCell(_calc, delegate(ComRange cell)
             {
-                string s = cell.Formula().ToLower();
+                string formula = cell.Formula().ToLower();
                 foreach (DataColumn parameter in this.List)
                 {
-                    if (s == ("<@" + parameter.ColumnName + ">").ToLower())
+                    if (formula == ("<@" + parameter.ColumnName + ">").ToLower())
                     {
-                        DataCellItem dataCellItem1 = new DataCellItem();
-                        ConditionInfo adrItem = cell.GetInfo();
-                        dataCellItem1.SetColumn(adrItem.StartColumn);
-                        dataCellItem1.SetRow(adrItem.StartRow);
-                        dataCellItem1.SetFieldName(parameter.ColumnName);
-                        dataCellItem1.SetIndexSheet(adrItem.Sheet);
-                        _dataCellsCollection.Add(dataCellItem1);
+                        DataCellItem dataCell = new DataCellItem();
+                        ConditionInfo address = cell.GetInfo();
+                        dataCell.SetColumn(address.StartColumn);
+                        dataCell.SetRow(address.StartRow);
+                        dataCell.SetFieldName(parameter.ColumnName);
+                        dataCell.SetIndexSheet(address.Sheet);
+                        _dataCellsCollection.Add(dataCell);
                     }
                 }
             });
@@ -58,12 +58,12 @@ namespace evmebex.ooReport
         {
             for (int i = 0; i < _dataCellsCollection.Count; i++)
             {
-                DataCellItem wd = _dataCellsCollection.GetItem(i);
+                DataCellItem dataCell = _dataCellsCollection.GetItem(i);
                 foreach (DataColumn parameter in this.List)
                 {
-                    if (parameter.ColumnName == wd.GetFieldName())
+                    if (parameter.ColumnName == dataCell.GetFieldName())
                     {
-                        ComRange cell = _calc.GetHolder().GetWorkbook(wd.GetIndexSheet()).GetRange(wd.GetColumn(), wd.GetRow());
+                        ComRange cell = _calc.GetHolder().GetWorkbook(dataCell.GetIndexSheet()).GetRange(dataCell.GetColumn(), dataCell.GetRow());
                         MeldavelData.WriteValue(cell, parameter.Table.Rows[0], parameter.ColumnName);
                     }
                 }
