@@ -8,8 +8,8 @@ internal static class ByteDecoder
 	{
 		byte seed = key[1];
 		int length = data.Length;
-		byte previous = (byte)(length + 11 ^ (int)seed + 7);
-		uint state = (uint)((int)key[0] | (int)key[2] << 8) + (uint)((uint)previous << 3);
+		byte previous = (byte)(length + 11 ^ seed + 7);
+		uint state = (key[0] | (uint)key[2] << 8) + ((uint)previous << 3);
 		ushort random = 0;
 		for (int i = 0; i < length; i++)
 		{
@@ -21,9 +21,9 @@ internal static class ByteDecoder
 				random = (ushort)(state >> 16);
 			}
 			byte mask = (byte)random;
-			random = (ushort)(random >> 8);
+			random >>= 8;
 			byte current = data[i];
-			data[i] = (byte)((int)current ^ (int)seed ^ (int)(previous + 3) ^ (int)mask);
+			data[i] = (byte)(current ^ seed ^ (previous + 3) ^ mask);
 			previous = current;
 		}
 		return data;

@@ -31,14 +31,14 @@ internal static class StringTable
 				System.Reflection.Assembly callingAssembly = System.Reflection.Assembly.GetCallingAssembly();
 				StringTable.hashMode = false;
 				StringTable.reader = new System.IO.BinaryReader(executingAssembly.GetManifestResourceStream("\u2006\u2003\u200A\u2001\u2007\u2004\u2007\u2007\u2009\u200A\u2007"));
-				short headerLength = (short)((int)StringTable.reader.ReadInt16() ^ 20090);
+				short headerLength = (short)(StringTable.reader.ReadInt16() ^ 20090);
 				if (headerLength == 0)
 				{
-					StringTable.keyLength = (short)((int)StringTable.reader.ReadInt16() ^ -2445);
+					StringTable.keyLength = (short)(StringTable.reader.ReadInt16() ^ -2445);
 				}
 				else
 				{
-					StringTable.sharedKey = StringTable.reader.ReadBytes((int)headerLength);
+					StringTable.sharedKey = StringTable.reader.ReadBytes(headerLength);
 				}
 				System.Reflection.AssemblyName name = callingAssembly.GetName();
 				StringTable.publicKeyToken = name.GetPublicKeyToken();
@@ -49,7 +49,7 @@ internal static class StringTable
 			}
 			// The id maps to a stream offset, so each id must point to a valid record.
 			int offset = id ^ 1283710850;
-			StringTable.reader.BaseStream.Position = (long)offset;
+			StringTable.reader.BaseStream.Position = offset;
 			byte[] key;
 			if (StringTable.sharedKey != null)
 			{
@@ -62,7 +62,7 @@ internal static class StringTable
 				// leaves the key null.
 				if (StringTable.keyLength == -1)
 				{
-					size = (short)((int)StringTable.reader.ReadInt16() ^ 6646 ^ offset);
+					size = (short)(StringTable.reader.ReadInt16() ^ 6646 ^ offset);
 				}
 				else
 				{
@@ -74,16 +74,16 @@ internal static class StringTable
 				}
 				else
 				{
-					key = StringTable.reader.ReadBytes((int)size);
+					key = StringTable.reader.ReadBytes(size);
 				}
 			}
 			int length = StringTable.reader.ReadInt32() ^ offset ^ 757633033;
 			// The top bit of the stored length marks single-byte characters. It is cleared so the
 			// remaining bits give the byte count.
-			bool isAscii = (length & -2147483648) != 0;
+			bool isAscii = (length & int.MinValue) != 0;
 			if (isAscii)
 			{
-				length &= 2147483647;
+				length &= int.MaxValue;
 			}
 			byte[] bytes = ByteDecoder.Decrypt(key, StringTable.reader.ReadBytes(length));
 			// The token mask is applied only when a non-empty public key token is present, because
@@ -94,8 +94,8 @@ internal static class StringTable
 				for (int i = 0; i < length; i++)
 				{
 					byte tokenByte = StringTable.publicKeyToken[i & 7];
-					tokenByte = (byte)((int)tokenByte << 3 | (int)tokenByte >> 5);
-					bytes[i] = (byte)((int)bytes[i] ^ (int)tokenByte);
+					tokenByte = (byte)(tokenByte << 3 | tokenByte >> 5);
+					bytes[i] = (byte)(bytes[i] ^ tokenByte);
 				}
 			}
 			if (isAscii && !StringTable.hashMode)
