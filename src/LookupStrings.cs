@@ -7,129 +7,129 @@ using System.Text;
 ///<summary>String table</summary>
 internal static class LookupStrings
 {
-   private static BinaryReader IO;
-   private static byte[] KEY;
-   private static short KEY_LEN;
-   private static bool OBS;
-   private static byte[] TOKEN;
+   private static BinaryReader reader;
+   private static byte[] sharedKey;
+   private static short keyLength;
+   private static bool hashMode;
+   private static byte[] publicKeyToken;
    /// <summary>
    /// The capacity matches the entry count at which the reader is released further down.
    /// </summary>
-   private static readonly Dictionary<int, String> T = new Dictionary<int, String>(225);
+   private static readonly Dictionary<int, String> cache = new Dictionary<int, String>(225);
    /// <summary>
    /// Synchronized because every call shares one reader and moves its stream position, so two
    /// callers must not interleave reads.
    /// </summary>
    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-   public static String GetString(int K)
+   public static String GetString(int id)
    {
-      String S;
+      String result;
       // A key that has been read before comes from the cache and never touches the stream.
-      if(T.TryGetValue(K, out S))
+      if(cache.TryGetValue(id, out result))
       {
-         return S;
+         return result;
       }
       // The resource is opened on first use, and again if it was closed after the cache filled.
-      if(IO == null)
+      if(reader == null)
       {
-         Assembly ST = Assembly.GetExecutingAssembly();
-         Assembly SP = Assembly.GetCallingAssembly();
-         OBS = false;
-         IO = new BinaryReader(ST.GetManifestResourceStream("\u2003\u2000\u2008\u2000\u2005\u2002\u2000\u2009\u2006\u2003"));
-         short N = (short)(IO.ReadInt16() ^ -14895);
-         if(N == 0)
+         Assembly executingAssembly = Assembly.GetExecutingAssembly();
+         Assembly callingAssembly = Assembly.GetCallingAssembly();
+         hashMode = false;
+         reader = new BinaryReader(executingAssembly.GetManifestResourceStream("\u2003\u2000\u2008\u2000\u2005\u2002\u2000\u2009\u2006\u2003"));
+         short headerLength = (short)(reader.ReadInt16() ^ -14895);
+         if(headerLength == 0)
          {
-            KEY_LEN = (short)(IO.ReadInt16() ^ -20791);
+            keyLength = (short)(reader.ReadInt16() ^ -20791);
          }
          else
          {
-            KEY = IO.ReadBytes(N);
+            sharedKey = reader.ReadBytes(headerLength);
          }
 
-         AssemblyName SK = SP.GetName();
-         TOKEN = SK.GetPublicKeyToken();
+         AssemblyName name = callingAssembly.GetName();
+         publicKeyToken = name.GetPublicKeyToken();
          // An empty token counts as no token, so the byte mixing below is skipped.
-         if(TOKEN != null && TOKEN.Length == 0)
+         if(publicKeyToken != null && publicKeyToken.Length == 0)
          {
-            TOKEN = null;
+            publicKeyToken = null;
          }
       }
-      int LP = K ^ 626087289;
-      IO.BaseStream.Position = LP;
-      byte[] STR;
-      short RND;
-      if(KEY != null)
+      int offset = id ^ 626087289;
+      reader.BaseStream.Position = offset;
+      byte[] key;
+      short size;
+      if(sharedKey != null)
       {
-         STR = KEY;
+         key = sharedKey;
       }
       else
       {
-         if(KEY_LEN == -1)
+         if(keyLength == -1)
          {
-            RND = (short)(IO.ReadInt16() ^ 13566 ^ LP);
+            size = (short)(reader.ReadInt16() ^ 13566 ^ offset);
          }
          else
          {
-            RND = KEY_LEN;
+            size = keyLength;
          }
-         if(RND == 0)
+         if(size == 0)
          {
-            STR = null;
+            key = null;
          }
          else
          {
-            STR = IO.ReadBytes(RND);
+            key = reader.ReadBytes(size);
          }
       }
 
-      int LEN = IO.ReadInt32() ^ LP ^ -511558080;
+      int length = reader.ReadInt32() ^ offset ^ -511558080;
       // The top bit of the stored length marks an entry read as one byte per character. It is
       // cleared before the length is used as a byte count.
-      bool V = (LEN & int.MinValue) != 0;
-      if(V)
+      bool isAscii = (length & int.MinValue) != 0;
+      if(isAscii)
       {
-         LEN &= int.MaxValue;
+         length &= int.MaxValue;
       }
-      byte[] BUF = ByteTransform.Transform(STR, IO.ReadBytes(LEN));
-      if(!(TOKEN == null) != OBS)
+      byte[] bytes = ByteTransform.Transform(key, reader.ReadBytes(length));
+      if((publicKeyToken != null) != hashMode)
       {
-         for(int I = 0; I < LEN; I++)
+         for(int i = 0; i < length; i++)
          {
-            byte F = TOKEN[I & 7];
-            F = (byte)((F << 3) | (F >> 5));
-            BUF[I] = (byte)(BUF[I] ^ F);
+            byte tokenByte = publicKeyToken[i & 7];
+            tokenByte = (byte)((tokenByte << 3) | (tokenByte >> 5));
+            bytes[i] = (byte)(bytes[i] ^ tokenByte);
          }
       }
 
-      if(V && !OBS)
+      if(isAscii && !hashMode)
       {
-         var CZ = new char[LEN];
-         for(int CY = 0; CY < LEN; CY++)
+         var chars = new char[length];
+         for(int i = 0; i < length; i++)
          {
-            CZ[CY] = (char)BUF[CY];
+            chars[i] = (char)bytes[i];
          }
-         S = new string(CZ);
+         result = new string(chars);
       }
       else
       {
-         S = Encoding.Unicode.GetString(BUF, 0, BUF.Length);
+         result = Encoding.Unicode.GetString(bytes, 0, bytes.Length);
       }
 
-      if(OBS)
+      if(hashMode)
       {
-         S = (K + LEN ^ 936568).ToString(@"X");
+         result = (id + length ^ 936568).ToString(@"X");
       }
-      S = string.Intern(S);
-      T.Add(K, S);
+      result = string.Intern(result);
+      cache.Add(id, result);
       // Once the cache holds 225 entries, the stream and key data are released.
-      if(T.Count == 225)
+      if(cache.Count == 225)
       {
-         IO.Close();
-         IO = null;
-         TOKEN = null;
-         KEY = null;
+         reader.Close();
+         reader = null;
+         publicKeyToken = null;
+         sharedKey = null;
       }
 
-      return S;
+      return result;
    }
 }
