@@ -84,7 +84,7 @@ public sealed class ComItemCollection
     /// The collection is fetched again on every call so it reflects the current state. A null
     /// target makes SetItem and SetValue do nothing, Count return 0 and LoadSettings return null.
     /// </summary>
-    object Update()
+    object GetCollection()
     {
         if (target != null)
         {
@@ -102,7 +102,7 @@ public sealed class ComItemCollection
     }
     public void SetItem(int index, int value)
     {
-        object items = Update();
+        object items = GetCollection();
         if (items != null)
         {
             items.GetType().InvokeMember(LookupStrings.GetString(626089138), System.Reflection.BindingFlags.InvokeMethod, null, items, new object[] { index, value });
@@ -110,7 +110,7 @@ public sealed class ComItemCollection
     }
     public void SetValue(int index, int value)
     {
-        object items = Update();
+        object items = GetCollection();
         if (items != null)
         {
             items.GetType().InvokeMember(LookupStrings.GetString(626089126), System.Reflection.BindingFlags.InvokeMethod, null, items, new object[] { index, value });
@@ -118,7 +118,7 @@ public sealed class ComItemCollection
     }
     public int Count()
     {
-        object items = Update();
+        object items = GetCollection();
         if (items != null)
         {
             return (int)items.GetType().InvokeMember(LookupStrings.GetString(626089098), System.Reflection.BindingFlags.InvokeMethod, null, items, null);
@@ -127,7 +127,7 @@ public sealed class ComItemCollection
     }
     public ComPositionSettings LoadSettings(int index)
     {
-        object items = Update();
+        object items = GetCollection();
         if (items != null)
         {
             item.Instance(items.GetType().InvokeMember(LookupStrings.GetString(626089851), System.Reflection.BindingFlags.InvokeMethod, null, items, new object[] { index }));
@@ -179,7 +179,7 @@ public sealed class ComPageCollection
     /// Re-queried per call like the item collection. Without a target, every member degrades to a
     /// no-op, 0 or null.
     /// </summary>
-    object Update()
+    object GetCollection()
     {
         if (target != null)
         {
@@ -197,7 +197,7 @@ public sealed class ComPageCollection
     }
     public void SetItem(int index, int value)
     {
-        object pages = Update();
+        object pages = GetCollection();
         if (pages != null)
         {
             pages.GetType().InvokeMember(LookupStrings.GetString(626089138), System.Reflection.BindingFlags.InvokeMethod, null, pages, new object[] { index, value });
@@ -205,7 +205,7 @@ public sealed class ComPageCollection
     }
     public void SetValue(int index, int value)
     {
-        object pages = Update();
+        object pages = GetCollection();
         if (pages != null)
         {
             pages.GetType().InvokeMember(LookupStrings.GetString(626089126), System.Reflection.BindingFlags.InvokeMethod, null, pages, new object[] { index, value });
@@ -213,7 +213,7 @@ public sealed class ComPageCollection
     }
     public int Count()
     {
-        object pages = Update();
+        object pages = GetCollection();
         if (pages != null)
         {
             return (int)pages.GetType().InvokeMember(LookupStrings.GetString(626089098), System.Reflection.BindingFlags.InvokeMethod, null, pages, null);
@@ -222,7 +222,7 @@ public sealed class ComPageCollection
     }
     public ComPageSettings LoadSettings(int index)
     {
-        object pages = Update();
+        object pages = GetCollection();
         if (pages != null)
         {
             // As with the item collection, one shared ComPageSettings is rebound on each call, so
@@ -495,11 +495,11 @@ public sealed class ComWorkbook
     {
         target.GetType().InvokeMember(LookupStrings.GetString(626089602), System.Reflection.BindingFlags.InvokeMethod, null, target, new object[] { value });
     }
-    public bool Saved()
+    public bool Visible()
     {
         return (bool)target.GetType().InvokeMember(LookupStrings.GetString(626088973), System.Reflection.BindingFlags.GetProperty, null, target, null);
     }
-    public void Saved(bool value)
+    public void Visible(bool value)
     {
         target.GetType().InvokeMember(LookupStrings.GetString(626088973), System.Reflection.BindingFlags.SetProperty, null, target, new object[] { value });
     }

@@ -110,7 +110,7 @@ public sealed class ExcelSession
 		this.oExcelApp = null;
 		this.typExcelApp = null;
 	}
-	public bool WriteCell(string strCommandFilePath, RenderOptions options, CellData cellData)
+	public bool LoadTemplate(string strCommandFilePath, RenderOptions options, CellData cellData)
 	{
 		string strPath = string.Empty;
 		object typProperty1 = null;
@@ -215,7 +215,7 @@ public sealed class ExcelSession
 			typProperty1 = this.CreatePropertyValue(this.typExcelApp, StringTable.GetString(1283709804), strFilterName);
 			typProperty2 = this.CreatePropertyValue(this.typExcelApp, StringTable.GetString(1283709821), true);
 		}
-		// Nothing is written unless a document was loaded through WriteCell.
+		// Nothing is written unless a document was loaded through LoadTemplate.
 		if (this.oExcelWkbk != null)
 		{
 			this.oExcelWkbk.GetType().InvokeMember(StringTable.GetString(1283709581), BindingFlags.InvokeMethod, null, this.oExcelWkbk, new object[]{
@@ -286,7 +286,7 @@ public sealed class ExcelSession
 		this.Dispatch(typDispatcher, typFrame, StringTable.GetString(1283709491), new object[]{
 					typProperty});
 	}
-	private string ExcelColumnNamey(int x, int y)
+	private string ExcelCellName(int x, int y)
 	{
 		string ExcelColumnName = string.Empty;
 		if (x > 25)
@@ -322,7 +322,7 @@ public sealed class ExcelSession
 		object typMacro = this.CreatePropertyValue(typDispatcher, StringTable.GetString(1283709523), iMacroNumber + 1);
 		this.Dispatch(typDispatcher, typFrame, StringTable.GetString(1283709528), new object[]{
 					typMacro});
-		object typRange = this.CreatePropertyValue(typDispatcher, StringTable.GetString(1283709555), ExcelColumnNamey(iX1, iY1) + StringTable.GetString(1283709565) + ExcelColumnNamey(iX2, iY2));
+		object typRange = this.CreatePropertyValue(typDispatcher, StringTable.GetString(1283709555), ExcelCellName(iX1, iY1) + StringTable.GetString(1283709565) + ExcelCellName(iX2, iY2));
 		this.Dispatch(typDispatcher, typFrame, StringTable.GetString(1283709317), new object[]{
 					typRange});
 		object typOption1 = this.CreatePropertyValue(typDispatcher, StringTable.GetString(1283709337), true);
@@ -398,7 +398,7 @@ public sealed class ExcelSession
 		object typDispatcher = this.CreateDispatcher();
 		object typFrame = this.GetFrame();
 		// The header always covers the first column, from row iY1 + 1 through row iY2 + 1.
-		object typRange1 = this.CreatePropertyValue(typDispatcher, StringTable.GetString(1283709555), ExcelColumnNamey(0, iY1) + StringTable.GetString(1283709565) + ExcelColumnNamey(0, iY2));
+		object typRange1 = this.CreatePropertyValue(typDispatcher, StringTable.GetString(1283709555), ExcelCellName(0, iY1) + StringTable.GetString(1283709565) + ExcelCellName(0, iY2));
 		this.Dispatch(typDispatcher, typFrame, StringTable.GetString(1283709317), new object[]{
 					typRange1});
 		object typRange2 = this.CreatePropertyValue(typDispatcher, StringTable.GetString(1283709555), StringTable.GetString(1283709285));
@@ -416,9 +416,9 @@ public sealed class ExcelSession
 	/// <summary>
 	/// True connects and false only drops the references without closing the suite.
 	/// </summary>
-	public void SetConnected(bool bShow)
+	public void SetConnected(bool bConnect)
 	{
-		if (bShow)
+		if (bConnect)
 		{
 			Connect();
 		}
@@ -434,10 +434,10 @@ public sealed class ExcelSession
 		return this.oHolder;
 	}
 	/// <summary>
-	/// This reads the flag through the current frame's window and reports false when no document is
-	/// loaded.
+	/// This reads the visibility through the current frame's window and reports false when no
+	/// document is loaded.
 	/// </summary>
-	public bool IsSaved()
+	public bool IsVisible()
 	{
 		if (this.oExcelWkbk != null)
 		{
@@ -447,7 +447,7 @@ public sealed class ExcelSession
 		}
 		return false;
 	}
-	public void SetSaved(bool bShow)
+	public void SetVisible(bool bShow)
 	{
 		if (this.oExcelWkbk != null)
 		{
@@ -460,7 +460,7 @@ public sealed class ExcelSession
 }
 
 /// <summary>
-/// The three load options that WriteCell passes to the suite.
+/// The three load options that LoadTemplate passes to the suite.
 /// </summary>
 public struct RenderOptions
 {

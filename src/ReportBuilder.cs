@@ -138,8 +138,8 @@ public sealed class ReportBuilder : Component
     /// </summary>
     public void PreviewReport()
     {
-        // Writes the stored settings with the where and aggregate parts hidden, and runs no query
-        // and raises no notification.
+        // Loads the template with the where and aggregate parts hidden, and runs no query and
+        // raises no notification.
         m_Report.Connect();
         if (m_Report.IsConnected())
         {
@@ -147,7 +147,7 @@ public sealed class ReportBuilder : Component
             defParams.WhereVisible = false;
             defParams.AggregateVisible = false;
             defParams.AggregateAdded = false;
-            m_Report.WriteCell(m_strModuleName, defParams, CellData.Always);
+            m_Report.LoadTemplate(m_strModuleName, defParams, CellData.Always);
         }
     }
     
@@ -177,7 +177,7 @@ public sealed class ReportBuilder : Component
             // Parameters and sources are written only when the template named by the module name
             // was loaded; otherwise no source is filled, yet the after-render notification still
             // fires.
-            if (m_Report.WriteCell(m_strModuleName, defParams, CellData.Always))
+            if (m_Report.LoadTemplate(m_strModuleName, defParams, CellData.Always))
             {
                 m_ParametersCollection.Fill();
                 m_ParametersCollection.Write();
@@ -224,7 +224,7 @@ public sealed class ReportBuilder : Component
         ExecQuery();
         if (!m_IsAbort)
         {
-            m_Report.SetSaved(true);
+            m_Report.SetVisible(true);
         }
     }
     
@@ -284,7 +284,7 @@ public sealed class ReportBuilder : Component
         if (!m_IsAbort)
         {
             m_Report.PrintPreview();
-            m_Report.SetSaved(true);
+            m_Report.SetVisible(true);
         }
     }
     
