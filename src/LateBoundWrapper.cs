@@ -31,7 +31,7 @@ public sealed class LateBoundWrapper
         return null;
     }
 
-    public object CallByIndex(short index)
+    public object GetItemAt(short index)
     {
         object items = this.GetItems();
         if (items != null)
@@ -41,7 +41,7 @@ public sealed class LateBoundWrapper
         return null;
     }
 
-    public object CallByName(string code)
+    public object GetItemByCode(string code)
     {
         object items = this.GetItems();
         if (items != null)
@@ -51,9 +51,9 @@ public sealed class LateBoundWrapper
         return null;
     }
 
-    public string ReadStringAt(short index)
+    public string ReadCodeAt(short index)
     {
-        object item = this.CallByIndex(index);
+        object item = this.GetItemAt(index);
         if (item != null)
         {
             return (string)item.GetType().InvokeMember("Code", System.Reflection.BindingFlags.InvokeMethod, null, item, null);
@@ -61,7 +61,7 @@ public sealed class LateBoundWrapper
         return string.Empty;
     }
 
-    public object CallChained()
+    public object GetActiveData()
     {
         if (this.target != null)
         {
@@ -72,9 +72,9 @@ public sealed class LateBoundWrapper
         return null;
     }
 
-    public void SetValueAt(short index)
+    public void BindAt(short index)
     {
-        object item = this.CallByIndex(index);
+        object item = this.GetItemAt(index);
         if (item != null)
         {
             object content = this.target.GetType().InvokeMember("ActiveContent", System.Reflection.BindingFlags.InvokeMethod, null, this.target, null);
@@ -82,9 +82,9 @@ public sealed class LateBoundWrapper
         }
     }
 
-    public string ReadCurrentString()
+    public string ReadActiveCode()
     {
-        object current = this.CallChained();
+        object current = this.GetActiveData();
         if (current != null)
         {
             return (string)current.GetType().InvokeMember("Code", System.Reflection.BindingFlags.InvokeMethod, null, current, null);
@@ -92,20 +92,20 @@ public sealed class LateBoundWrapper
         return string.Empty;
     }
 
-    public void SetNamedEntry(string code, short style, bool apply)
+    public void AddEntry(string code, short style, bool bind)
     {
         object items = this.GetItems();
         if (items != null)
         {
             items.GetType().InvokeMember("AddWithCodeAndStyle", System.Reflection.BindingFlags.InvokeMethod, null, items, new object[] { code, style });
-            if (apply)
+            if (bind)
             {
-                this.SetValueAt(style);
+                this.BindAt(style);
             }
         }
     }
 
-    public void ApplyString(string code)
+    public void RemoveByCode(string code)
     {
         object items = this.GetItems();
         if (items != null)
@@ -115,13 +115,13 @@ public sealed class LateBoundWrapper
         }
     }
 
-    public void ApplyStringAt(short index)
+    public void RemoveAt(short index)
     {
-        string code = this.ReadStringAt(index);
+        string code = this.ReadCodeAt(index);
         // An empty code means there was no item at that index, so nothing is removed.
         if (code != string.Empty)
         {
-            this.ApplyString(code);
+            this.RemoveByCode(code);
         }
     }
 
@@ -181,13 +181,13 @@ public sealed class LateBoundWrapper
     public short FindCurrentIndex()
     {
         int count = this.CountItems();
-        string currentCode = this.ReadCurrentString();
+        string currentCode = this.ReadActiveCode();
         string code = string.Empty;
         // -1 marks "not found" during the scan.
         short result = -1;
         for (short i = 0; i < count; i++)
         {
-            code = this.ReadStringAt(i);
+            code = this.ReadCodeAt(i);
             if (code == currentCode)
             {
                 result = i;
@@ -204,17 +204,17 @@ public sealed class LateBoundWrapper
 
     public void SetCurrentValue(short index)
     {
-        this.SetValueAt(index);
+        this.BindAt(index);
     }
 
     public string GetCurrentText()
     {
-        return this.ReadCurrentString();
+        return this.ReadActiveCode();
     }
 
-    public void SetValueNamed(string code)
+    public void BindByCode(string code)
     {
-        object item = this.CallByName(code);
+        object item = this.GetItemByCode(code);
         if (item != null)
         {
             object content = this.target.GetType().InvokeMember("ActiveContent", System.Reflection.BindingFlags.InvokeMethod, null, this.target, null);
@@ -228,7 +228,7 @@ public sealed class LateBoundWrapper
     /// </summary>
     public ComWorkbook SelectItem(short index)
     {
-        this.buffer.Target(this.CallByIndex(index));
+        this.buffer.Target(this.GetItemAt(index));
         this.buffer.Handle(this.target);
         return this.buffer;
     }
