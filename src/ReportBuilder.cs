@@ -11,7 +11,7 @@ using System.ComponentModel;
 /// </summary>
 public sealed class ReportBuilder : Component
 {
-    private ExcelSession m_Report;
+    private ExcelSession m_Session;
     private MeldavelDataCollection m_DataCollection;
     private ParametersCollection m_ParametersCollection;
     private int m_RecordCount;
@@ -40,9 +40,9 @@ public sealed class ReportBuilder : Component
 	
     public ReportBuilder()
     {
-        this.m_Report = new ExcelSession();
-        this.m_DataCollection = new MeldavelDataCollection(this, this.m_Report);
-        this.m_ParametersCollection = new ParametersCollection(this, this.m_Report);
+        this.m_Session = new ExcelSession();
+        this.m_DataCollection = new MeldavelDataCollection(this, this.m_Session);
+        this.m_ParametersCollection = new ParametersCollection(this, this.m_Session);
     }
     
     /// <summary>
@@ -140,14 +140,14 @@ public sealed class ReportBuilder : Component
     {
         // Loads the template with the where and aggregate parts hidden, and runs no query and
         // raises no notification.
-        m_Report.Connect();
-        if (m_Report.IsConnected())
+        m_Session.Connect();
+        if (m_Session.IsConnected())
         {
             RenderOptions defParams;
             defParams.WhereVisible = false;
             defParams.AggregateVisible = false;
             defParams.AggregateAdded = false;
-            m_Report.LoadTemplate(m_strModuleName, defParams, CellData.Always);
+            m_Session.LoadTemplate(m_strModuleName, defParams, CellData.Always);
         }
     }
     
@@ -167,8 +167,8 @@ public sealed class ReportBuilder : Component
         // A cancel ends only the run it was given in; each run starts anew.
         m_IsAbort = false;
         RaiseBeforeRender();
-        m_Report.Connect();
-        if (m_Report.IsConnected())
+        m_Session.Connect();
+        if (m_Session.IsConnected())
         {
             RenderOptions defParams;
             defParams.WhereVisible = true;
@@ -177,7 +177,7 @@ public sealed class ReportBuilder : Component
             // Parameters and sources are written only when the template named by the module name
             // was loaded; otherwise no source is filled, yet the after-render notification still
             // fires.
-            if (m_Report.LoadTemplate(m_strModuleName, defParams, CellData.Always))
+            if (m_Session.LoadTemplate(m_strModuleName, defParams, CellData.Always))
             {
                 m_ParametersCollection.Fill();
                 m_ParametersCollection.Write();
@@ -212,7 +212,7 @@ public sealed class ReportBuilder : Component
         // can show, save, open, print or preview it.
         if (m_IsAbort)
         {
-            m_Report.Disconnect();
+            m_Session.Disconnect();
         }
     }
     
@@ -224,7 +224,7 @@ public sealed class ReportBuilder : Component
         ExecQuery();
         if (!m_IsAbort)
         {
-            m_Report.SetVisible(true);
+            m_Session.SetVisible(true);
         }
     }
     
@@ -236,7 +236,7 @@ public sealed class ReportBuilder : Component
         ExecQuery();
         if (!m_IsAbort)
         {
-            m_Report.SaveAs(filePath, string.Empty);
+            m_Session.SaveAs(filePath, string.Empty);
         }
     }
     
@@ -259,7 +259,7 @@ public sealed class ReportBuilder : Component
         ExecQuery();
         if (!m_IsAbort)
         {
-            m_Report.Open(filePath);
+            m_Session.Open(filePath);
         }
     }
     
@@ -271,7 +271,7 @@ public sealed class ReportBuilder : Component
         ExecQuery();
         if (!m_IsAbort)
         {
-            m_Report.Print();
+            m_Session.Print();
         }
     }
     
@@ -283,8 +283,8 @@ public sealed class ReportBuilder : Component
         ExecQuery();
         if (!m_IsAbort)
         {
-            m_Report.PrintPreview();
-            m_Report.SetVisible(true);
+            m_Session.PrintPreview();
+            m_Session.SetVisible(true);
         }
     }
     
